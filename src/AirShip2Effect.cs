@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Steampunk block using the second Type03 particle set, wood sounds and a landing sound; particles
+/// only if stage info exists.
+/// </summary>
+public class AirShip2Effect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        if(StageSteamPunkInfo.Instance)
+        {
+            StageSteamPunkInfo.Instance.Type03Particle2(transform.position, 14);
+        }
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("wood_break1");
+    }
+
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("wood_hit1");
+    }
+
+    public override void OnGroundSound()
+    {
+        AudioManager.Instance.PlaySFX("building_down");
+    }
+}

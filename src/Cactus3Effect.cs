@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Cactus3Effect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        StageDesertInfo.Instance.Cactus03Particle(transform.position, 14);
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("slime_break");
+    }
+
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+    }
+}

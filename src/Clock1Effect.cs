@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Steampunk block using Type01 particles and wood sounds; particles only if stage info exists.
+/// </summary>
+public class Clock1Effect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        if(StageSteamPunkInfo.Instance)
+        {
+            StageSteamPunkInfo.Instance.Type01Particle(transform.position, 14);
+        }
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("wood_break1");
+    }
+
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("wood_hit1");
+    }
+
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// Second puffer block: 14 particles, slime break sound, mushroom hit sound.
+/// </summary>
+public class Fugu2Effect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        StageDeepSeatInfo.Instance.Fugu02Particle(transform.position, 14);
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("slime_break");
+    }
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+    }
+}

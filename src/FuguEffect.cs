@@ -1,0 +1,19 @@
+/// <summary>
+/// First puffer block: 14 particles, slime break sound, mushroom hit sound.
+/// </summary>
+public class FuguEffect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        StageDeepSeatInfo.Instance.Fugu01Particle(transform.position, 14);
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("slime_break");
+    }
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the sky stage's second rocket particles; needs StageSkyInfo loaded, as there is no null
+/// check.
+/// </summary>
+public class Rocket2Effect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        StageSkyInfo.Instance.Rocket02Particle(transform.position, 14);
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("slime_break");
+    }
+
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Desert block effect: on break it spawns the first scorpion particle set with count 14.
+/// </summary>
+public class ScorpionEffect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        StageDesertInfo.Instance.Scorpion01Particle(transform.position, 14);
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("slime_break");
+    }
+
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+    }
+}

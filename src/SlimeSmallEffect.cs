@@ -1,0 +1,19 @@
+/// <summary>
+/// Small slime block: 14 particles on break, slime break sound, mushroom hit sound.
+/// </summary>
+public class SlimeSmallEffect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        StageForestInfo.Instance.SlimeSmallParticle(transform.position, 14);
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("slime_break");
+    }
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+    }
+}

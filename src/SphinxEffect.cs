@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Sphinx boss block: boss particles with count 22 instead of 14, only when a desert stage info
+/// exists.
+/// </summary>
+public class SphinxEffect : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        if(StageDesertInfo.Instance)
+        {
+            StageDesertInfo.Instance.BossParticle(transform.position, 22);
+        }
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("slime_break");
+    }
+
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("forest_mushroom_hit");
+    }
+
+    public override void OnGroundSound()
+    {
+        AudioManager.Instance.PlaySFX("building_down");
+    }
+}

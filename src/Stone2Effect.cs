@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Stone2Effect : FloorBreakEffect
+{
+	public override void BrokenEffect()
+	{
+		// Particles show only when a hell stage info instance exists.
+		if (StageHellInfo.Instance)
+			StageHellInfo.Instance.Type01Particle2(transform.position, 14);
+	}
+	public override void BrokenSound()
+	{
+		AudioManager.Instance.PlaySFX("wood_break1");
+	}
+	public override void HitSound()
+	{
+		AudioManager.Instance.PlaySFX("wood_hit1");
+	}
+}

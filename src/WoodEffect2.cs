@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Second wooden variant: its own particle set, a fixed hit sound and a landing sound.
+/// </summary>
+public class WoodEffect2 : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        // Skips particles when no forest stage info exists.
+        if (StageForestInfo.Instance)
+        {
+            StageForestInfo.Instance.WoodParticle2(transform.position, 22);
+        }
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("wood_break1");
+    }
+
+    public override void HitSound()
+    {
+        AudioManager.Instance.PlaySFX("wood_hit1");
+    }
+
+    public override void OnGroundSound()
+    {
+        AudioManager.Instance.PlaySFX("building_down");
+    }
+}

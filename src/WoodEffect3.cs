@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Third wooden variant. It uses the same sounds as WoodEffect with a different particle set.
+/// </summary>
+public class WoodEffect3 : FloorBreakEffect
+{
+    public override void BrokenEffect()
+    {
+        // Skips particles when no forest stage info exists.
+        if (StageForestInfo.Instance)
+        {
+            StageForestInfo.Instance.WoodParticle3(transform.position, 22);
+        }
+    }
+
+    public override void BrokenSound()
+    {
+        AudioManager.Instance.PlaySFX("wood_break1");
+    }
+
+    public override void HitSound()
+    {
+        switch (UnityEngine.Random.Range(0, 1))
+        {
+            case 0:
+                AudioManager.Instance.PlaySFX("wood_hit1");
+                break;
+            case 1:
+                AudioManager.Instance.PlaySFX("wood_hit2");
+                break;
+            case 2:
+                AudioManager.Instance.PlaySFX("wood_hit3");
+                break;
+        }
+    }
+
+    public override void OnGroundSound()
+    {
+        AudioManager.Instance.PlaySFX("building_down");
+    }
+}
