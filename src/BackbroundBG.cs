@@ -1,4 +1,3 @@
-using DORBETRA;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,7 @@
-using BreadCrumb;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TaoTie;
 using UnityEngine;
 
 /// <summary>

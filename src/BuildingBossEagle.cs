@@ -1,4 +1,3 @@
-using BigNumber;
 using DG.Tweening;
 using System.Collections;
 using UnityEngine;
@@ -76,7 +75,7 @@ public class BuildingBossEagle : Building
         // Clearing the flags here ends the dive and re-enables threshold checks in AfterHit.
         isDropDown = false;
         isSkilling = false;
-        float currentRatio = ((floorList[0].nowHp * 100) / (floorList[0].maxHp * 100)).IntValue() / 100f;
+        float currentRatio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
 
         // The target drops below the current ratio so one dive covers any thresholds already
         // passed.
@@ -156,7 +155,7 @@ public class BuildingBossEagle : Building
         if (floorList.Count > 0 && !isSkilling)
         {
             Debug.Log("여기에 또 들어오면 안됨");
-            float currentRatio = ((floorList[0].nowHp * 100) / (floorList[0].maxHp * 100)).IntValue() / 100f;
+            float currentRatio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
 
             if (currentRatio <= targetRatio)
             {

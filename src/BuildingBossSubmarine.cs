@@ -1,4 +1,3 @@
-using BigNumber;
 using DG.Tweening;
 using System.Collections;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
-using Doozy.Engine.UI;
 
 /// <summary>
 /// Follows the target vertically only. In fixed update mode it keeps the camera inside a band above

@@ -18,6 +18,7 @@ public class Character : MonoBehaviour
 
 	public bool isJump { get; private set; }
 	public bool isShield { get; private set; }
+	public bool isGround { get; private set; }
 
 	private const float floorHeight = -2.9f;
 
@@ -113,6 +114,7 @@ public class Character : MonoBehaviour
 			// Kinematic is cleared only after the wait, then the impulse is applied; a kinematic
 			// body would ignore AddForce.
 			rigidbody2D.isKinematic = false;
+			isGround = false;
 			rigidbody2D.AddForce(Vector2.up * jumpForcePower, ForceMode2D.Impulse);
 			jumpAction?.Invoke();
 
@@ -129,6 +131,7 @@ public class Character : MonoBehaviour
 	public void InAir()
 	{
 		isJump = true;
+		isGround = false;
 		anim.SetTrigger("Jump");
 		anim.SetBool("isJump", isJump);
 		anim.SetBool("JumpReady", false);
@@ -174,6 +177,7 @@ public class Character : MonoBehaviour
 			anim.Play("Landing");
 			Instantiate(jumpParticleSrc, transform.position, Quaternion.identity);
 			isJump = false;
+			isGround = true;
 			anim.SetBool("isJump", isJump);
 			collider2D.isTrigger = true;
 			// Clearing isShieldSuccess here brings back the fall-speed cap after a down bounce.

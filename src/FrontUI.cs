@@ -42,7 +42,7 @@ public class FrontUI : MonoBehaviour
         IapManager.Instance.loadingBlockOff = Instance.InappLoadingOff;
     }
 
-    public void LoadingOn(System.Action action, float delay)
+    public void LoadingOn(System.Action action, float delay = 1.0f)
     {
         loadingGroup.gameObject.SetActive(true);
         loadingGroup.alpha = 0;

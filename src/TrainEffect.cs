@@ -1,16 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Train boss block using the desert boss particles with count 22, only when a desert stage info
-/// exists, and wood sounds.
+/// Train boss block using the steampunk boss particles with count 22, only when a steampunk stage
+/// info exists, and wood sounds.
 /// </summary>
 public class TrainEffect : FloorBreakEffect
 {
     public override void BrokenEffect()
     {
-        if(StageDesertInfo.Instance)
+        if(StageSteamPunkInfo.Instance)
         {
-            StageDesertInfo.Instance.BossParticle(transform.position, 22);
+            StageSteamPunkInfo.Instance.BossParticle(transform.position, 22);
         }
     }
 

@@ -1418,6 +1418,7 @@ public class UIGameManager : MonoBehaviour
         StopCoroutine("ShowOnemorePopup");
 
         Debug.Log("====> 这里是视频广告，再来一次的地方 ADManager.Instance.ShowRewardedVideo(new UnityAction(this.OneMoreAdSuccess)); ");
+        OneMoreAdSuccess();
     }
 
     void OneMoreAdSuccess()

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DORBETRA;
 
 /// <summary>
 /// Inventory screen controller reachable through the static Instance; only the most recently

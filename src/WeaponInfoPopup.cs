@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DORBETRA;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,8 @@
+public enum ECostumeType
+{
+    Head,
+    Clothes,
+    Pants,
+    HAT,
+    SHIELD
+}

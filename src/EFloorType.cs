@@ -1,0 +1,9 @@
+/// <summary>
+/// NORMAL floors break, ITEM floors also give diamonds, NEVERBREAK floors take no damage.
+/// </summary>
+public enum EFloorType
+{
+    NORMAL,
+    ITEM,
+    NEVERBREAK
+}

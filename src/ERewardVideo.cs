@@ -1,0 +1,6 @@
+public enum ERewardVideo
+{
+    FREE_DIAMOND,
+    FREE_GOLDBOX,
+    FREE_EXPENSIVEGOLDBOX
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SkillData
+{
+    public ESkill skillType;
+    public Sprite skillIcon;
+}
