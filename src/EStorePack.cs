@@ -1,6 +1,9 @@
 /// <summary>
-/// Store packs; a member's name is its saved "BOUGHT" key. No pack is named by the code yet.
+/// Store packs; a member's name is its saved "BOUGHT" key.
 /// </summary>
 public enum EStorePack
 {
+    REMOVE_ADS,
+    DOUBLE_COIN,
+    DIAMOND
 }

@@ -140,12 +140,13 @@ public class UI_Store : MonoBehaviour
     }
 
     /// <summary>
-    /// The chest panel's OK button.
+    /// The chest panel's OK button; after the tutorial's chest it points on to the inventory.
     /// </summary>
     public void CloseBox()
     {
         gachaSystem.gameObject.SetActive(false);
         AudioManager.Instance.PlaySFX("ui_popup_close");
+        if (PlayerInfo.Instance.myData.isShowSecondTutorialsGoInventory) UIMainManager.Instance.TutorialGoInvenStart();
     }
 
     public void FreeDiamond() { FreeReward(0); }

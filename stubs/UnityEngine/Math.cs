@@ -127,7 +127,7 @@ namespace UnityEngine
                     ez = Math.Atan2(2 * (W * Z + X * Y), 1 - 2 * (X * X + Z * Z));
                 }
                 else { ey = Math.Atan2(-2 * (X * Z - W * Y), 1 - 2 * (Y * Y + Z * Z)); ez = 0; }
-                static float N(double r) { float d = (float)(r * 180 / Math.PI % 360); return d < 0 ? d + 360 : d >= 360 ? 0 : d; }
+                static float N(double r) { float d = (float)(r * 180 / Math.PI % 360); return d < 0 ? d + 360 : d >= 360 ? 0 : d + 0f; }
                 return new Vector3(N(ex), N(ey), N(ez));
             }
             set => this = Euler(value);
