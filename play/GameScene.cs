@@ -20,8 +20,8 @@ public static class GameScene
 
     public static void Build()
     {
-        // Camera rig: CameraFollow moves the rig; GameManager shakes the position of "Shake" and the
-        // rotation of the camera below it.
+        // Camera rig: CameraFollow moves the rig; GameManager shakes the position of the object
+        // below it and the rotation of the camera below that.
         var follow = Make<CameraFollow>("CameraFollow");
         follow.gameObject.transform.position = new Vector3(0, 2.6f, -10); // (CameraFollow hides "transform" with a field)
         follow.isFixedUpdate = true;
@@ -32,7 +32,7 @@ public static class GameScene
 
         var gm = Make<GameManager>("GameManager");
         gm.Set("cameraTrans", cam.transform).Set("cameraModelTrans", shake.transform)
-            .Set("whiteBGObj", Screen("whiteBGObj", cam.transform)).Set("blackBGObj", Screen("blackBGObj", cam.transform));
+            .Set("whiteBGObj", Veil("whiteBGObj", cam.transform)).Set("blackBGObj", Veil("blackBGObj", cam.transform));
         foreach (var n in new[] { "floorDustParticleObjSrc", "floorDustLeftParticleObjSrc", "floorDustRightParticleObjSrc", "hitSrc", "fireHitSrc",
             "criticalHitSrc", "skillActiveSrc", "skillActiveDustSrc", "skillActiveRedSrc", "skillActiveRedDustSrc", "shieldBounceEffectSrc", "warningObj" })
             gm.Set(n, Fx(n));
@@ -49,8 +49,10 @@ public static class GameScene
         var done = UI("tutorialCompletePopup", canvas, typeof(CanvasGroup), typeof(Image)).Off();
         done.AddComponent<TutorialIngameComplete>().Set("canvasGroup", done.GetComponent<CanvasGroup>());
         Fill<RectTransform>(done.GetComponent<TutorialIngameComplete>(), done.transform, "contentTrans");
+        // Two floors: the last panel freezes time, and one strike must clear the landed tower so the
+        // next spawn call (the third) lets time run again.
         bm.Set("tutorialCompletePopup", done)
-            .Set("tutorialBuildingSrc", Tower("TutorialTower", "WoodEffect", 3))
+            .Set("tutorialBuildingSrc", Tower("TutorialTower", "WoodEffect", 2))
             .Set("itemSrc", Tower("ItemTower", "ItemEffect", 3, typeof(BuildingItem), EBuilding.ITEM, EFloorType.ITEM))
             .Set("backGroundObjs", Stages(bm.transform));
     }
@@ -271,10 +273,8 @@ public static class GameScene
     static Type GameType(string name) => typeof(Floor).Assembly.GetType(name, true);
 
     /// <summary>A tower: a falling Building whose floors, stacked by Building itself, carry Floor and their break effect.</summary>
-    static GameObject Tower(string name, string effect, int floors = 5, Type kind = null, EBuilding type = EBuilding.NORMAL, EFloorType floorType = EFloorType.NORMAL)
-    {
-        return TowerOf(name, FloorOf(name + "Floor", effect, floorType), floors, kind, type);
-    }
+    static GameObject Tower(string name, string effect, int floors = 5, Type kind = null, EBuilding type = EBuilding.NORMAL, EFloorType floorType = EFloorType.NORMAL) =>
+        TowerOf(name, FloorOf(name + "Floor", effect, floorType), floors, kind, type);
 
     static GameObject TowerOf(string name, GameObject floor, int floors = 1, Type kind = null, EBuilding type = EBuilding.BOSS)
     {
@@ -289,14 +289,14 @@ public static class GameScene
 
     /// <summary>One floor: Floor (or a subclass), its break effect, a collider on layer "Floor" standing on the
     /// floor's origin, and its art on a "Sprite" child (the size Building reads for the floor height).</summary>
-    static GameObject FloorOf(string name, string effect, EFloorType type = EFloorType.NORMAL, Type kind = null, float w = W, float h = H)
+    static GameObject FloorOf(string name, string effect, EFloorType type = EFloorType.NORMAL)
     {
-        var f = Prefab(name, typeof(BoxCollider2D), kind ?? typeof(Floor), GameType(effect));
+        var f = Prefab(name, typeof(BoxCollider2D), typeof(Floor), GameType(effect));
         f.layer = LayerMask.NameToLayer("Floor");
         var box = f.GetComponent<BoxCollider2D>();
-        box.size = new Vector2(w, h);
-        box.offset = new Vector2(0, h / 2);
-        Obj("Sprite", f.transform, typeof(SpriteRenderer), typeof(Animator)).GetComponent<SpriteRenderer>().sprite = Art("Floor/" + name, w, h);
+        box.size = new Vector2(W, H);
+        box.offset = new Vector2(0, H / 2);
+        Obj("Sprite", f.transform, typeof(SpriteRenderer), typeof(Animator)).GetComponent<SpriteRenderer>().sprite = Art("Floor/" + name, W, H);
         f.GetComponent<Floor>().Set("sprites", new Sprite[0]).myType = type;
         return f;
     }
@@ -390,12 +390,11 @@ public static class GameScene
     }
 
     /// <summary>A full-screen sprite in front of the camera (the skill's flash and dimming), saved inactive.</summary>
-    static GameObject Screen(string name, Transform parent)
+    static GameObject Veil(string name, Transform parent)
     {
         var go = Obj(name, parent, typeof(SpriteRenderer)).Off();
         go.transform.localPosition = new Vector3(0, 0, 5);
         go.GetComponent<SpriteRenderer>().sprite = Art("BG/" + name, 20, 30);
         return go;
     }
-
 }

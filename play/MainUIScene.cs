@@ -33,7 +33,8 @@ public static class MainUIScene
             .Set("coinIconSrc", UIPrefab("CoinIcon", typeof(Image))).Set("diamondIconSrc", UIPrefab("DiamondIcon", typeof(Image)));
         Fill<RectTransform>(direction, topInfo.transform, "coinTarget", "diamondTarget");
 
-        var mainPage = MainPage(pages[2], direction, out var character);
+        var mainPage = pages[2];
+        MainPage(mainPage, direction, out var character);
         var store = StorePage(pages[4], direction, out var shopTutorial, out var shopHidden);
         InventoryPage(pages[0], character.GetComponentInChildren<CharacterWeapon>());
         DressingRoomPage(pages[1]);
@@ -124,7 +125,7 @@ public static class MainUIScene
     }
 
     /// <summary>The main page: backdrop, logo (with its hidden reward), start buttons and the knight.</summary>
-    static RectTransform MainPage(RectTransform page, GetItemDirection direction, out GameObject character)
+    static void MainPage(RectTransform page, GetItemDirection direction, out GameObject character)
     {
         var bg = UI<BackbroundBG>("BackbroundBG", page);
         Objs(bg, bg.transform, "forestBGObj", "aquaBGObj", "skyBGObj", "desertBGObj", "steamBGObj", "hellBGObj");
@@ -143,7 +144,6 @@ public static class MainUIScene
         var weapon = Prefab("Weapon", typeof(SpriteRenderer), typeof(WeaponBase));
         weapon.GetComponent<WeaponBase>().spriteRenderer = weapon.GetComponent<SpriteRenderer>();
         Make<CharacterWeapon>("CharacterWeapon", costume.transform.GetChild(0)).Set("weaponObjSrc", weapon);
-        return page;
     }
 
     /// <summary>Page 0: the weapon grid (16 slots, four a row), the equipped weapon's panel and the weapon popup.</summary>

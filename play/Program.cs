@@ -66,11 +66,22 @@ public static class Program
         EngineLoop.Frame();
     }
 
-    /// <summary>The live (active) component of the class named, as a button wired in the scene would reach it.</summary>
-    public static Component Live(string className)
+    /// <summary>
+    /// The live component of the class named, as a button wired in the scene reaches it: the
+    /// active ones first, else those on hidden objects of the scene; "Class[n]" picks the n-th.
+    /// </summary>
+    public static Component Live(string name)
     {
-        var type = typeof(PlayerInfo).Assembly.GetType(className) ?? throw new ArgumentException("no class " + className);
-        return (Component)UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no live " + className);
+        int n = 0, bracket = name.IndexOf('[');
+        if (bracket >= 0)
+        {
+            n = int.Parse(name.Substring(bracket + 1, name.Length - bracket - 2));
+            name = name.Substring(0, bracket);
+        }
+        var type = typeof(PlayerInfo).Assembly.GetType(name) ?? throw new ArgumentException("no class " + name);
+        var all = UnityEngine.Object.FindObjectsOfType(type, true).Cast<Component>().Where(c => c.transform.root.gameObject.activeSelf).ToArray();
+        var live = all.Any(c => c.gameObject.activeInHierarchy) ? all.Where(c => c.gameObject.activeInHierarchy).ToArray() : all;
+        return n < live.Length ? live[n] : throw new ArgumentException("no live " + name + (bracket >= 0 ? "[" + n + "]" : ""));
     }
 
     /// <summary>The value at Class.member[.member...], fields and properties of any access.</summary>

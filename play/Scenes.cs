@@ -11,6 +11,12 @@ public static class Scenes
         SceneManager.Register(1, "Opening", OpeningScene.Build);
         SceneManager.Register(2, "Game", GameScene.Build);
         SceneManager.Register(3, "MainUI", MainUIScene.Build);
+
+        // The project's physics settings: towers and their floors never touch one another.
+        int floor = LayerMask.NameToLayer("Floor"), building = LayerMask.NameToLayer("Building");
+        Physics2D.IgnoreLayerCollision(floor, floor);
+        Physics2D.IgnoreLayerCollision(floor, building);
+        Physics2D.IgnoreLayerCollision(building, building);
     }
 
     /// <summary>Loads the first scene as the player starts the app.</summary>

@@ -44,10 +44,11 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
         public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type t)
+        public static Object[] FindObjectsOfType(Type t) => FindObjectsOfType(t, false);
+        public static Object[] FindObjectsOfType(Type t, bool includeInactive)
         {
-            if (t == typeof(GameObject)) return EngineLoop.objects.Where(g => !g.destroyed && g.activeInHierarchy).ToArray();
-            return EngineLoop.components.Where(c => !c.destroyed && t.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray();
+            if (t == typeof(GameObject)) return EngineLoop.objects.Where(g => !g.destroyed && (includeInactive || g.activeInHierarchy)).ToArray();
+            return EngineLoop.components.Where(c => !c.destroyed && t.IsInstanceOfType(c) && (includeInactive || c.gameObject.activeInHierarchy)).ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);

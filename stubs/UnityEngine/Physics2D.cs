@@ -103,6 +103,17 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         static HashSet<(int, int)> contacts = new HashSet<(int, int)>();
+        // The project's layer collision matrix: pairs of layers whose colliders never touch.
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var key = layer1 < layer2 ? (layer1, layer2) : (layer2, layer1);
+            if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) =>
+            ignoredLayers.Contains(layer1 < layer2 ? (layer1, layer2) : (layer2, layer1));
 
         static List<Collider2D> Colliders() => EngineLoop.components.OfType<Collider2D>()
             .Where(c => !c.destroyed && c.on && c.gameObject.activeInHierarchy && (c.attachedRigidbody == null || c.attachedRigidbody.simulated)).ToList();
@@ -122,6 +133,7 @@ namespace UnityEngine
                 {
                     Rigidbody2D ra = rbs[i], rb = rbs[j];
                     if (ra == null && rb == null || ra == rb) continue;
+                    if (GetIgnoreLayerCollision(cols[i].gameObject.layer, cols[j].gameObject.layer)) continue;
                     bool trig = cols[i].isTrigger || cols[j].isTrigger;
                     if (!trig && !Dynamic(ra) && !Dynamic(rb)) continue;
                     Vector3 a0 = b[i].min, a1 = b[i].max, b0 = b[j].min, b1 = b[j].max;
