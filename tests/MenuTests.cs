@@ -243,6 +243,22 @@ public class MenuTests
         TestHost.Do("UI_Store.FreeDiamond");
         TestHost.Do("UI_Store.FreeDiamond");
         Assert.Equal(30, (int)Data.crystal);
+        // The ten minutes pass.
+        typeof(PlayerInfo).GetProperty("diamondRewardVideoCoolTime").SetValue(Player, DateTime.Now.AddSeconds(-1));
+        TestHost.Do("UI_Store.FreeDiamond");
+        Assert.Equal(60, (int)Data.crystal);
+    }
+
+    [Fact]
+    public void AChestShortOfCoinsChangesNothing()
+    {
+        Menu();
+        int copies = Copies;
+        TestHost.Do("UIMainManager.ScrollMoveIndex 4");
+        TestHost.Do("UI_Store.BuyWoodBox");
+        Assert.Equal(0, (int)Data.coin);
+        Assert.Equal(copies, Copies);
+        Assert.Equal(Word("notEnoughMoney"), UnityEngine.Object.FindObjectOfType<Message>().GetComponentInChildren<UnityEngine.UI.Text>().text);
     }
 
     [Fact]
@@ -252,6 +268,8 @@ public class MenuTests
         TestHost.Do("UIMainManager.ScrollMoveIndex 4");
         TestHost.Do("UI_Store.BuyStarterPack");
         Assert.False(Player.IsBuyStarterPack());
+        Assert.Equal(0, (int)Data.crystal);
+        Assert.False(Field("FrontUI.inappLoadingObj").activeSelf);
         AppStore.Paid = true;
         try { TestHost.Do("UI_Store.BuyStarterPack"); }
         finally { AppStore.Paid = false; }
