@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public static class Program
 {
@@ -56,12 +57,17 @@ public static class Program
         }
         string[] path = words[0].Split('.');
         object target = Live(path[0]);
+        // A pointer handler (OnPointerDown, OnDrag, OnPointerUp) called without arguments gets the
+        // finger's event on that object.
         var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == path[1] && m.GetParameters().Length == words.Length - 1)
+            .FirstOrDefault(m => m.Name == path[1] && (m.GetParameters().Length == words.Length - 1
+                || words.Length == 1 && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(PointerEventData) })))
             ?? throw new MissingMethodException(path[0], path[1]);
         var parameters = method.GetParameters();
         var values = new object[parameters.Length];
-        for (int i = 0; i < values.Length; i++) values[i] = Convert(words[i + 1], parameters[i].ParameterType);
+        for (int i = 0; i < values.Length; i++)
+            values[i] = i + 1 < words.Length ? Convert(words[i + 1], parameters[i].ParameterType)
+                : new PointerEventData(EventSystem.current) { position = ((Component)target).transform.position };
         method.Invoke(target, values);
         EngineLoop.Frame();
     }
