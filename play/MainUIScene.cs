@@ -157,7 +157,7 @@ public static class MainUIScene
         Fill<Transform>(slot, slot.transform, "panelTransform");
         Objs(slot, slot.transform, "equippedObj", "lockBlackObj", "isNewObj", "expBarObj", "expFullObj");
         Arts(slot, "UI/EquipmentSlot", "bgCommonSprite", "bgRareSprite", "bgUniqueSprite", "bgLegendarySprite");
-        var royal = UI("RoyalBladeCheck", page).transform;
+        var royal = UI("LegendaryCheck", page).transform;
         grid.Set("gridTrans", Row<Transform>("Row", grid.transform, 4)).Set("equipmentSlotSrc", slot.gameObject)
             .Set("checkTextActives", Row<Text>("Check_on", royal, 4)).Set("checkTextInActives", Row<Text>("Check_off", royal, 4));
 

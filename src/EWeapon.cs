@@ -1,6 +1,6 @@
 /// <summary>
 /// Weapon ids: four families of four tiers (_01 class C up to _04 class S), one family per row of
-/// the four-wide grid, then the legendary Royal Blade that is never shown in the grid. The numbers
+/// the four-wide grid, then the legendary weapon that is never shown in the grid. The numbers
 /// are saved, so the order must not change.
 /// </summary>
 public enum EWeapon
