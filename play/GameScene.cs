@@ -105,6 +105,11 @@ public static class GameScene
         var circle = Prefab("MagicCircle", typeof(MagicCircle));
         Make<SpriteRenderer>("Ring", circle.transform);
         var thunder = Fx("ThunderParticle", typeof(ThunderParticle));
+        thunder.GetComponent<AutoDestroy>().duration = 1.2f;
+        // It strikes while the skill holds time still, so its animation runs on real time.
+        Clip(thunder, "Strike", 1, (0.1f, "OnCharacterWhite"), (0.2f, "Blink"), (0.4f, "ThunderBomb"), (0.4f, "ThunderDust"), (0.6f, "OnCharacterBlink"))
+            .updateMode = AnimatorUpdateMode.UnscaledTime;
+        thunder.GetComponent<AutoDestroy>().isUnscaleTime = true;
         thunder.GetComponent<ThunderParticle>().Set("thunderBombSrc", Fx("ThunderBomb")).Set("thunderDustSrc", Fx("ThunderDust"));
         wb.Set("magicCircleSrc", circle).Set("magicBombSrc", Prefab("MagicBomb", typeof(Animator)))
             .Set("dragonSprite", Art("Weapon/Dragon")).Set("thunderParticleObj", thunder);
@@ -303,10 +308,14 @@ public static class GameScene
 
     static GameObject RoseBoss()
     {
-        var vine = Prefab("Vine", typeof(BoxCollider2D), typeof(Vine), typeof(AutoDestroy));
-        vine.GetComponent<BoxCollider2D>().isTrigger = true;
-        vine.GetComponent<Vine>().Set("col", vine.GetComponent<BoxCollider2D>());
+        // The vine grows under a root that VineGenerate scales; its clip makes it hurt for a moment.
+        var vine = Prefab("Vine", typeof(AutoDestroy));
         vine.GetComponent<AutoDestroy>().duration = 3;
+        var stem = Obj("Stem", vine.transform, typeof(BoxCollider2D), typeof(Vine));
+        stem.GetComponent<BoxCollider2D>().isTrigger = true;
+        stem.GetComponent<BoxCollider2D>().size = new Vector2(1, 4);
+        stem.GetComponent<Vine>().Set("col", stem.GetComponent<BoxCollider2D>());
+        Clip(stem, "Grow", 1.5f, (0.5f, "EnableCollider"), (0.5f, "ParticlePlay"), (1.2f, "DisableCollider"));
         var boss = TowerOf("BossRose", FloorOf("BossRoseFloor", "FlowerBossEffect"), kind: typeof(BuildingRoseBoss));
         boss.GetComponent<BuildingRoseBoss>().Set("vineSrc", vine);
         return boss;

@@ -146,4 +146,17 @@ public static class SceneKit
     {
         JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)), target);
     }
+
+    /// <summary>
+    /// An Animator on go playing one clip of the given length whose events call methods of go's
+    /// scripts at their times, e.g. Clip(go, "Strike", 1, (0.4f, "ThunderBomb")).
+    /// </summary>
+    public static Animator Clip(GameObject go, string name, float length, params (float time, string method)[] events)
+    {
+        var clip = new AnimationClip { name = name, length = length };
+        foreach (var (time, method) in events) clip.AddEvent(new AnimationEvent { time = time, functionName = method });
+        var animator = go.GetComponent<Animator>() ?? go.AddComponent<Animator>();
+        animator.runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { clip } };
+        return animator;
+    }
 }

@@ -208,8 +208,9 @@ public class GameTests
         TestHost.Do("GameStartPopup.SetStage 0");
         Until(() => GameManager.Instance != null && GameManager.Instance.IsGameStart && Tower != null);
         var tower = Tower;
-        Until(() => tower.floorList[0].transform.position.y < 6);
+        Until(() => tower.floorList[0].transform.position.y < 3);
         var wb = Knight.myWeapon;
+        int floors = tower.floorList.Count;
         for (int i = 0; i < 60; i++) wb.SkillGaugeUp(); // the gauge as 60 hits fill it
         TestHost.Do("UIGameManager.SkillOn");
         TestHost.Do("wait 1");
@@ -217,6 +218,8 @@ public class GameTests
         {
             case ESkill.CRITICAL_BUFF:
                 Assert.True(wb.isCriticalMode);
+                // The thunder's strike (an event of its animation) breaks the floor overhead.
+                Assert.True(tower == null || tower.floorList.Count < floors);
                 break;
             case ESkill.GIGANTIC:
                 Assert.True(wb.IsDragonMode);
@@ -286,6 +289,17 @@ public class GameTests
             TestHost.Do("wait 1.5");
         }
         Assert.Equal(3, Hearts);
+    }
+
+    [Fact]
+    public void TheRoseBossGrowsVinesThatHurtTheKnight()
+    {
+        var rose = Boss(0);
+        Until(() => rose.IsOnGround || rose.floorList[0].transform.position.y < 4);
+        var floor = rose.floorList[0];
+        Knight.FloorAttack(floor, floor.nowHp - floor.maxHp * 84 / 100); // under its first threshold
+        Until(() => UnityEngine.Object.FindObjectOfType<Vine>() != null, 3);
+        Until(() => Hearts < 3, 3);
     }
 
     [Fact]

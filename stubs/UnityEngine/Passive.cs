@@ -148,19 +148,54 @@ namespace UnityEngine
         public bool IsName(string name) => name == state || name == "Base Layer." + state;
     }
 
+    // A clip's events call the named method on the animator's object when the clip's time passes them.
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+
+    public class AnimationClip : Object
+    {
+        readonly List<AnimationEvent> list = new List<AnimationEvent>();
+        public float length { get; set; } = 1;
+        public AnimationEvent[] events => list.ToArray();
+        public void AddEvent(AnimationEvent evt) => list.Add(evt);
+    }
+
+    // Holds the clips of the controller's states, each state named as its clip; the first is the default state.
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         string state = "";
-        double mark; float elapsed, spd = 1;
-        float Elapsed => elapsed + (float)Math.Max(0, Time.t - mark) * spd;
-        void Restart(string s, float t) { state = s; elapsed = t; mark = Time.t; }
-        public float speed { get => spd; set { elapsed = Elapsed; mark = Time.t; spd = value; } }
+        double mark; float elapsed, spd = 1, fired;
+        double Clock => updateMode == AnimatorUpdateMode.UnscaledTime ? Time.ut : Time.t;
+        float Elapsed => elapsed + (float)Math.Max(0, Clock - mark) * spd;
+        void Restart(string s, float t) { state = s; elapsed = t * Length; fired = elapsed - 1e-6f; mark = Clock; }
+        public AnimatorUpdateMode updateMode { get; set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        AnimationClip Clip
+        {
+            get
+            {
+                var clips = runtimeAnimatorController != null ? runtimeAnimatorController.animationClips : new AnimationClip[0];
+                return Array.Find(clips, c => c.name == state) ?? (state == "" && clips.Length > 0 ? clips[0] : null);
+            }
+        }
+        float Length => Clip != null ? Clip.length : 1;
+        public float speed { get => spd; set { elapsed = Elapsed; mark = Clock; spd = value; } }
         public bool applyRootMotion { get; set; }
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => Restart(stateName, float.IsInfinity(normalizedTime) ? 0 : normalizedTime);
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) => Play(stateName, layer, normalizedTimeOffset);
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1) => Play(stateName, layer);
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state, normalizedTime = on ? Elapsed : elapsed, speed = spd };
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state, normalizedTime = (on ? Elapsed : elapsed) / Length, speed = spd };
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetBool(string name, bool value) => parameters[name] = value;
@@ -170,8 +205,20 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
         public static int StringToHash(string name) { int h = 0; foreach (char c in name) h = h * 31 + c; return h; }
-        void OnEnable() { mark = Time.t; elapsed = 0; }
+        void OnEnable() { mark = Clock; elapsed = 0; fired = -1e-6f; }
         void OnDisable() { elapsed = Elapsed; }
+
+        // After Update, as Unity evaluates animations: the events the clip's time has passed since the last frame.
+        void LateUpdate()
+        {
+            var clip = Clip;
+            float now = Elapsed;
+            if (clip != null)
+                foreach (var e in clip.events)
+                    if (e.time > fired && e.time <= now)
+                        foreach (var mb in GetComponents<MonoBehaviour>()) EngineLoop.Send(mb, e.functionName);
+            fired = now;
+        }
     }
 
     public class ParticleSystem : Component
