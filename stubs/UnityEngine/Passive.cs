@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's components and assets that only hold values (rendering, audio, animation, particles, camera, canvas).
+// Stands in for the Unity engine's components and assets that hold values and show nothing (rendering, audio, animation with its clip events, particles, camera, canvas).
 using System;
 using System.Collections.Generic;
 
