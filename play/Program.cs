@@ -98,8 +98,7 @@ public static class Program
         foreach (string name in names.Skip(1))
         {
             var type = value.GetType();
-            var field = type.GetField(name, All);
-            for (var t = type; field == null && t != null; t = t.BaseType) field = t.GetField(name, All | BindingFlags.DeclaredOnly);
+            var field = SceneKit.Field(type, name);
             if (field != null) value = field.GetValue(value);
             else value = (type.GetProperty(name, All) ?? throw new MissingMemberException(type.Name, name)).GetValue(value);
         }

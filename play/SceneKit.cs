@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class SceneKit
 {
-    const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    const BindingFlags All = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
     /// <summary>A GameObject with the given components, under parent (null: scene root).</summary>
     public static GameObject Obj(string name, Transform parent = null, params Type[] components)
@@ -24,26 +24,28 @@ public static class SceneKit
         return Obj(name, parent, typeof(T)).GetComponent<T>();
     }
 
+    /// <summary>A field of any access declared in the type or a base class, or null.</summary>
+    public static FieldInfo Field(Type type, string name)
+    {
+        for (var t = type; t != null; t = t.BaseType)
+        {
+            var f = t.GetField(name, All | BindingFlags.DeclaredOnly);
+            if (f != null) return f;
+        }
+        return null;
+    }
+
     /// <summary>Sets an inspector field (public or [SerializeField], in T or a base class).</summary>
     public static T Set<T>(this T target, string field, object value)
     {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, All | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(target, value); return target; }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
+        (Field(target.GetType(), field) ?? throw new MissingFieldException(target.GetType().Name, field)).SetValue(target, value);
+        return target;
     }
 
     /// <summary>Reads a field of any access, in T or a base class.</summary>
     public static object Get(object target, string field)
     {
-        for (var t = target.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, All | BindingFlags.DeclaredOnly);
-            if (f != null) return f.GetValue(target);
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
+        return (Field(target.GetType(), field) ?? throw new MissingFieldException(target.GetType().Name, field)).GetValue(target);
     }
 
     static Transform prefabRoot;
@@ -52,15 +54,21 @@ public static class SceneKit
     /// Prefabs are kept under one inactive object, so they never wake; Instantiate gives active
     /// copies. The holder lives as long as the scene that built it, or forever when kept.
     /// </summary>
-    public static GameObject Prefab(string name, params Type[] components)
+    static Transform PrefabRoot
     {
-        if (prefabRoot == null)
+        get
         {
-            prefabRoot = new GameObject("[Prefabs]").transform;
-            prefabRoot.gameObject.SetActive(false);
+            if (prefabRoot == null)
+            {
+                prefabRoot = new GameObject("[Prefabs]").transform;
+                prefabRoot.gameObject.SetActive(false);
+            }
+            return prefabRoot;
         }
-        return Obj(name, prefabRoot, components);
     }
+
+    /// <summary>A prefab: an object under the prefab holder (see PrefabRoot).</summary>
+    public static GameObject Prefab(string name, params Type[] components) => Obj(name, PrefabRoot, components);
 
     /// <summary>Missing art: a blank placeholder named after its path.</summary>
     public static Sprite Art(string path) => Resources.Load<Sprite>(path);
@@ -92,13 +100,7 @@ public static class SceneKit
     }
 
     /// <summary>A prefab (see Prefab) with a RectTransform, for UI.</summary>
-    public static GameObject UIPrefab(string name, params Type[] components)
-    {
-        var go = Prefab(name);
-        go.AddComponent<RectTransform>();
-        foreach (var c in components) go.AddComponent(c);
-        return go;
-    }
+    public static GameObject UIPrefab(string name, params Type[] components) => UI(name, PrefabRoot, components);
 
     /// <summary>
     /// For each inspector field named: a child object of that name holding a T, set into the field
