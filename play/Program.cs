@@ -51,6 +51,10 @@ public static class Program
                 Input.SetKey(key, false);
                 EngineLoop.Frame();
                 return;
+            case "swipe":
+                Swipe(new Vector2(float.Parse(words[1]), float.Parse(words[2])), new Vector2(float.Parse(words[3]), float.Parse(words[4])),
+                    words.Length > 5 ? float.Parse(words[5]) : 0.1f);
+                return;
             case "show":
                 Console.WriteLine(Show(Value(words[1])));
                 return;
@@ -58,18 +62,32 @@ public static class Program
         string[] path = words[0].Split('.');
         object target = Live(path[0]);
         // A pointer handler (OnPointerDown, OnDrag, OnPointerUp) called without arguments gets the
-        // finger's event on that object.
+        // finger's event on that object; called with X Y, at that screen point.
+        static bool Pointer(MethodInfo m) => m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(PointerEventData) });
         var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-            .FirstOrDefault(m => m.Name == path[1] && (m.GetParameters().Length == words.Length - 1
-                || words.Length == 1 && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(PointerEventData) })))
+            .FirstOrDefault(m => m.Name == path[1] && (Pointer(m) ? words.Length == 1 || words.Length == 3 : m.GetParameters().Length == words.Length - 1))
             ?? throw new MissingMethodException(path[0], path[1]);
-        var parameters = method.GetParameters();
-        var values = new object[parameters.Length];
-        for (int i = 0; i < values.Length; i++)
-            values[i] = i + 1 < words.Length ? Convert(words[i + 1], parameters[i].ParameterType)
-                : new PointerEventData(EventSystem.current) { position = ((Component)target).transform.position };
+        object[] values = Pointer(method)
+            ? new object[] { new PointerEventData(EventSystem.current) { position = words.Length == 3
+                ? new Vector2(float.Parse(words[1]), float.Parse(words[2])) : (Vector2)((Component)target).transform.position } }
+            : method.GetParameters().Select((p, i) => Convert(words[i + 1], p.ParameterType)).ToArray();
         method.Invoke(target, values);
         EngineLoop.Frame();
+    }
+
+    /// <summary>
+    /// The finger's part in a swipe, in screen pixels: down at from, moving each frame along the
+    /// way for that many seconds, up at to.
+    /// </summary>
+    static void Swipe(Vector2 from, Vector2 to, float seconds)
+    {
+        int frames = Math.Max(1, (int)Math.Ceiling(seconds / EngineLoop.FrameTime));
+        for (int i = 0; i <= frames + 1; i++)
+        {
+            var phase = i == 0 ? TouchPhase.Began : i > frames ? TouchPhase.Ended : TouchPhase.Moved;
+            Input.SetTouches(new Touch { position = Vector2.Lerp(from, to, (float)i / frames), phase = phase });
+            EngineLoop.Frame();
+        }
     }
 
     /// <summary>
@@ -95,14 +113,20 @@ public static class Program
     {
         string[] names = path.Split('.');
         object value = Live(names[0]);
-        foreach (string name in names.Skip(1))
-        {
-            var type = value.GetType();
-            var field = SceneKit.Field(type, name);
-            if (field != null) value = field.GetValue(value);
-            else value = (type.GetProperty(name, All) ?? throw new MissingMemberException(type.Name, name)).GetValue(value);
-        }
+        foreach (string name in names.Skip(1)) value = Member(value, name);
         return value;
+    }
+
+    static object Member(object value, string name)
+    {
+        var type = value.GetType();
+        var field = SceneKit.Field(type, name);
+        if (field != null) return field.GetValue(value);
+        var property = type.GetProperty(name, All);
+        if (property != null) return property.GetValue(value);
+        // A member that a list lacks is read on each of its items.
+        if (value is IEnumerable list && !(value is string)) return list.Cast<object>().Select(item => Member(item, name)).ToArray();
+        throw new MissingMemberException(type.Name, name);
     }
 
     static string Show(object value)

@@ -378,6 +378,8 @@ public class UIGameManager : MonoBehaviour
 
         int iconType = t_buildingLevel / 10;
 
+        for (int i = 0; i < bossKillIconObj.Length; i++)
+            bossKillIconObj[i].SetActive(i < iconType);
     }
 
     public void GameRestart()

@@ -382,6 +382,9 @@ public class UIMainManager : MonoBehaviour {
     
     void LateUpdate()
     {
+        TouchDown();
+        TouchDrag();
+        TouchUp();
     }
 
     public void AddWeapon()
@@ -938,6 +941,7 @@ public class UIMainManager : MonoBehaviour {
 
     public void OpenURLYoutube()
     {
+        Application.OpenURL(@"https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID");
     }
 
     public void OpenURLMoreGames()

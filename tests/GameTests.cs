@@ -155,6 +155,14 @@ public class GameTests
         Assert.Equal(3, Hearts);
     }
 
+    /// <summary>The finger on the jump button: press, drag the bar up, let go.</summary>
+    static void SlideJumpButton()
+    {
+        TestHost.Do("CustomButton[1].OnPointerDown");
+        TestHost.Do("CustomButton[1].OnDrag 0 300");
+        TestHost.Do("CustomButton[1].OnPointerUp");
+    }
+
     [Fact]
     public void ThreeJumpsFillTheJumpGaugeAndItsSkillSlashesThroughATower()
     {
@@ -162,9 +170,11 @@ public class GameTests
         Input.SetKey(KeyCode.X, true); // keeps the towers off while jumping
         for (int i = 0; i < 3; i++)
         {
-            TestHost.Do("UIGameManager.JumpReady");
-            TestHost.Do("UIGameManager.Jump");
-            Until(() => Knight.character.isJump);
+            // Below a full gauge the bar does not slide: the same slide is a jump, with no slash.
+            SlideJumpButton();
+            TestHost.Do("wait 0.1");
+            Assert.True(Knight.character.isJump);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<SkillSlash>());
             Until(() => !Knight.character.isJump);
         }
         Input.SetKey(KeyCode.X, false);
@@ -174,7 +184,7 @@ public class GameTests
         Until(() => Tower != null && Tower.floorList[0].transform.position.y < 8);
         int floors = Tower.floorList.Count;
         var tower = Tower;
-        TestHost.Do("PlayerController.SlideJumpSkill");
+        SlideJumpButton();
         TestHost.Do("wait 0.7");
         Assert.Equal(0, Knight.jumpGauge);
         Assert.True(tower == null || tower.floorList.Count < floors);
@@ -267,6 +277,8 @@ public class GameTests
     {
         Assert.IsType(boss, Boss(stage));
         Assert.Equal(stage * 10 + 10, Manager.BUILDINGLEVEL);
+        // One boss icon for each ten waves reached: at the first boss the first, not the second.
+        Assert.Equal(Enumerable.Range(0, 6).Select(i => i <= stage), ((GameObject[])SceneKit.Get(UI, "bossKillIconObj")).Select(o => o.activeSelf));
         TestHost.Do("wait 3");
         Assert.IsType(boss, Tower);
     }

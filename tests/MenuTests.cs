@@ -64,6 +64,22 @@ public class MenuTests
     }
 
     [Fact]
+    public void AQuickSwipeTurnsThePageAndASlowShortDragSnapsBack()
+    {
+        Menu();
+        var pages = (RectTransform[])TestHost.Show("UIMainManager.scrollListTrans");
+        TestHost.Do("swipe 650 900 500 900 0.5");
+        TestHost.Do("wait 1");
+        Assert.Equal(Word("main"), TestHost.Show("UIMainManager.topSceneName.text"));
+        Assert.Equal(new[] { false, false, true, false, false }, pages.Select(p => p.gameObject.activeSelf));
+
+        TestHost.Do("swipe 900 900 300 900");
+        TestHost.Do("wait 1");
+        Assert.Equal(Word("pet"), TestHost.Show("UIMainManager.topSceneName.text"));
+        Assert.Equal(new[] { false, false, false, true, false }, pages.Select(p => p.gameObject.activeSelf));
+    }
+
+    [Fact]
     public void PickingTheFirstStageStartsTheGameScene()
     {
         Menu();
@@ -293,7 +309,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheFacebookButtonOpensTheLinkOfTheRemoteData()
+    public void TheFacebookButtonOpensTheLinkOfTheRemoteDataAndYouTubeTheChannel()
     {
         string file = Path.GetTempFileName();
         File.WriteAllText(file, "{\"facebook\":\"https://facebook.example/knight\",\"how\":0}");
@@ -305,6 +321,7 @@ public class MenuTests
             Menu();
             Console.SetOut(output);
             TestHost.Do("UIMainManager.OpenURLFaceBook");
+            TestHost.Do("UIMainManager.OpenURLYoutube");
         }
         finally
         {
@@ -312,6 +329,7 @@ public class MenuTests
             Environment.SetEnvironmentVariable("CROSSPROMOTION_DATA", null);
         }
         Assert.Contains("OpenURL: https://facebook.example/knight", output.ToString());
+        Assert.Contains("OpenURL: https://www.youtube.com/channel/", output.ToString());
     }
 
     [Fact]
