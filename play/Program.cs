@@ -52,8 +52,7 @@ public static class Program
                 EngineLoop.Frame();
                 return;
             case "swipe":
-                Swipe(new Vector2(float.Parse(words[1]), float.Parse(words[2])), new Vector2(float.Parse(words[3]), float.Parse(words[4])),
-                    words.Length > 5 ? float.Parse(words[5]) : 0.1f);
+                Swipe(Point(words, 1), Point(words, 3), words.Length > 5 ? float.Parse(words[5]) : 0.1f);
                 return;
             case "show":
                 Console.WriteLine(Show(Value(words[1])));
@@ -68,12 +67,14 @@ public static class Program
             .FirstOrDefault(m => m.Name == path[1] && (Pointer(m) ? words.Length == 1 || words.Length == 3 : m.GetParameters().Length == words.Length - 1))
             ?? throw new MissingMethodException(path[0], path[1]);
         object[] values = Pointer(method)
-            ? new object[] { new PointerEventData(EventSystem.current) { position = words.Length == 3
-                ? new Vector2(float.Parse(words[1]), float.Parse(words[2])) : (Vector2)((Component)target).transform.position } }
+            ? new object[] { new PointerEventData(EventSystem.current) { position = words.Length == 3 ? Point(words, 1) : (Vector2)((Component)target).transform.position } }
             : method.GetParameters().Select((p, i) => Convert(words[i + 1], p.ParameterType)).ToArray();
         method.Invoke(target, values);
         EngineLoop.Frame();
     }
+
+    /// <summary>The screen point given by words[at] and words[at + 1] (X Y, in pixels).</summary>
+    static Vector2 Point(string[] words, int at) => new Vector2(float.Parse(words[at]), float.Parse(words[at + 1]));
 
     /// <summary>
     /// The finger's part in a swipe, in screen pixels: down at from, moving each frame along the
