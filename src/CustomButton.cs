@@ -113,10 +113,12 @@ public class CustomButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 
         if (slideRectransform != null)
         {
-            // A bar left above 250 from the last release is snapped back to the bottom before a
-            // new press.
+            // A bar left above 250 from the last release is still springing back: its tweens are
+            // stopped and it is snapped back to the bottom, at scale 1, before a new press.
             if(slideRectransform.anchoredPosition3D.y > 250)
             {
+                slideRectransform.DOKill();
+                slideRectransform.localScale = Vector3.one;
                 slideRectransform.anchoredPosition3D = Vector3.zero;
             }
         }

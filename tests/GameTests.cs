@@ -185,7 +185,11 @@ public class GameTests
         int floors = Tower.floorList.Count;
         var tower = Tower;
         SlideJumpButton();
-        TestHost.Do("wait 0.7");
+        // Pressed again while the bar springs back from the slide, the bar stays down under the finger.
+        TestHost.Do("CustomButton[1].OnPointerDown");
+        TestHost.Do("wait 0.3");
+        Assert.Equal(0f, ((RectTransform)TestHost.Show("CustomButton[1].slideRectransform")).anchoredPosition.y);
+        TestHost.Do("wait 0.4");
         Assert.Equal(0, Knight.jumpGauge);
         Assert.True(tower == null || tower.floorList.Count < floors);
     }
