@@ -80,8 +80,13 @@ public class LogoHidden : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoi
             return;
         }
         pointerId = -99;
-        isSelect = false;
         clickTotalTime = 0;
+        // A tap let go before the hold selected the logo leaves it where it is.
+        if (!isSelect)
+        {
+            return;
+        }
+        isSelect = false;
         // Released below -200 it falls back to the pickup height. Otherwise it flies off to 600
         // and the hidden button fades in.
         if (rectTransform.anchoredPosition.y < -200)

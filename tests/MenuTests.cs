@@ -338,6 +338,14 @@ public class MenuTests
         Menu();
         var logo = ((RectTransform)TestHost.Show("UIMainManager.logoTrans")).gameObject;
         var hidden = ((CanvasGroup)TestHost.Show("LogoHidden.hiddenButtonCanvasGroup")).gameObject;
+        // A short tap neither moves the logo nor reveals the button.
+        var place = ((RectTransform)logo.transform).anchoredPosition;
+        TestHost.Do("LogoHidden.OnPointerDown");
+        TestHost.Do("LogoHidden.OnPointerUp");
+        TestHost.Do("wait 1.5");
+        Assert.False(hidden.activeSelf);
+        Assert.Equal(place, ((RectTransform)logo.transform).anchoredPosition);
+
         PointerInput.Down(logo, Vector2.zero);
         TestHost.Do("wait 0.6");
         PointerInput.Up(logo, Vector2.zero);
