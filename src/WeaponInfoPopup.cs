@@ -224,8 +224,8 @@ public class WeaponInfoPopup : MonoBehaviour
             weaponNextRoyalPowerText.gameObject.SetActive(false);
         }
 
-        // Buttons are updated only for owned weapons; for others they keep their state from the
-        // previous weapon.
+        // An owned weapon gets its buttons from its level, coins and equip state; a weapon not
+        // owned gets both disabled.
         if (selectedWeaopnData.IsHave)
         {
             if (selectedWeaopnData.Level >= 30)
@@ -263,6 +263,13 @@ public class WeaponInfoPopup : MonoBehaviour
                 equipButtonObj.SetActive(true);
                 equipDisableButtonObj.SetActive(false);
             }
+        }
+        else
+        {
+            upgradeButtonObj.SetActive(false);
+            upgradeDisableButtonObj.SetActive(true);
+            equipButtonObj.SetActive(false);
+            equipDisableButtonObj.SetActive(true);
         }
     }
 

@@ -98,6 +98,13 @@ public class MenuTests
         EquipmentSlotManager.Instance.GetWeaponSlot((int)EWeapon.SWORD_01).SelectThis();
         Assert.True(UI_Inventory.Instance.weaponInfoPopup.gameObject.activeSelf);
         Assert.Equal(Word("Short Sword"), TestHost.Show("WeaponInfoPopup.nameText.text"));
+
+        // After an owned, unequipped weapon, one not owned offers neither equip nor upgrade.
+        Inventory.AddNewWeapon(EWeapon.SPEAR_01);
+        EquipmentSlotManager.Instance.GetWeaponSlot((int)EWeapon.SPEAR_01).SelectThis();
+        EquipmentSlotManager.Instance.GetWeaponSlot((int)EWeapon.AXE_01).SelectThis();
+        Assert.False(Field("WeaponInfoPopup.equipButtonObj").activeSelf);
+        Assert.False(Field("WeaponInfoPopup.upgradeButtonObj").activeSelf);
     }
 
     [Fact]
