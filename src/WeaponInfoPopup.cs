@@ -101,7 +101,7 @@ public class WeaponInfoPopup : MonoBehaviour
             priceText2.text = selectedWeaopnData.needCoin.ToString("N0");
         }
 
-        weaponAtkText.text = string.Format("{0} {1}", "攻击力", selectedWeaopnData.Damage.ToStringN0()); 
+        weaponAtkText.text = string.Format("{0} {1}", LanguageManager.instance.translate("atk"), selectedWeaopnData.Damage.ToStringN0()); 
         weaponAtkText.font = LanguageManager.instance.getLanguageFont();        
 
         if (selectedWeaopnData.Level >= 30)
