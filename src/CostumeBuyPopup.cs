@@ -148,8 +148,8 @@ public class CostumeBuyPopup : MonoBehaviour
             case EGetCostumeType.GOLD:
                 coinObj.SetActive(true);
                 // Calls a static Java method; this works only on Android.
-                AndroidJavaClass kdtool = new AndroidJavaClass("com.kdivs.KdTool");
-                kdtool.CallStatic("showKds", "native",5);//type and event
+                using (AndroidJavaClass kdtool = new AndroidJavaClass("com.kdivs.KdTool"))
+                    kdtool.CallStatic("showKds", "native",5);//type and event
                 break;
         }
     }
@@ -236,8 +236,8 @@ public class CostumeBuyPopup : MonoBehaviour
                 // The free type grants the item straight away, then makes the native call.
                 ShowADSuccess();
                 
-                AndroidJavaClass kdtool = new AndroidJavaClass("com.kdivs.KdTool");
-                kdtool.CallStatic("showKds", "native",13);//type and event
+                using (AndroidJavaClass kdtool = new AndroidJavaClass("com.kdivs.KdTool"))
+                    kdtool.CallStatic("showKds", "native",13);//type and event
                  
                 break;
             }

@@ -519,10 +519,10 @@ public class CostumeSlot : MonoBehaviour
 
         // Makes an Android Java call through Unity's bridge, showing an ad after equipping.
         // AndroidJavaClass works only on an Android device.
-        AndroidJavaClass Kds_Tool = new AndroidJavaClass("com.kdivs.KdTool");
-        Kds_Tool.CallStatic("showKds", new object[]{
-            "native",5
-        });
+        using (AndroidJavaClass Kds_Tool = new AndroidJavaClass("com.kdivs.KdTool"))
+            Kds_Tool.CallStatic("showKds", new object[]{
+                "native",5
+            });
     }
     /// <summary>
     /// Records the purchase and then goes through SelectThis. If BuyCostume leaves the piece

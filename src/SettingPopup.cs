@@ -29,8 +29,8 @@ public class SettingPopup : MonoBehaviour
         // FindChild throws if no child named "pravicy" exists under this object.
         this.transform.FindChild("pravicy").gameObject.active = false;
 
-        AndroidJavaClass tool2 = new AndroidJavaClass("com.kdivs.KdTool");
-        tool2.CallStatic("showKds", "native", 1);
+        using (AndroidJavaClass tool2 = new AndroidJavaClass("com.kdivs.KdTool"))
+            tool2.CallStatic("showKds", "native", 1);
     }
 
     /// <summary>

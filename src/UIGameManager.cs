@@ -524,7 +524,8 @@ public class UIGameManager : MonoBehaviour
         if (GameManager.Instance.GamePause())
         {
             pausePopupObj.SetActive(true);
-            new AndroidJavaClass("com.kdivs.KdTool").CallStatic("showKds", new object[] { "native", 7 });
+            using (AndroidJavaClass kdTool = new AndroidJavaClass("com.kdivs.KdTool"))
+                kdTool.CallStatic("showKds", new object[] { "native", 7 });
         }
         else
         {

@@ -617,8 +617,8 @@ public class UIMainManager : MonoBehaviour {
 
     public void ScrollMoveIndex(int index) {
         Debug.Log("====> UIMainManager.ScrollMoveIndex");
-        AndroidJavaClass kdTool = new AndroidJavaClass("com.selrobex.KdTool");
-        kdTool.CallStatic("showKds", new object[] { "native", 1 });
+        using (AndroidJavaClass kdTool = new AndroidJavaClass("com.selrobex.KdTool"))
+            kdTool.CallStatic("showKds", new object[] { "native", 1 });
 
         AudioManager.PlayButtonClick();
 
@@ -759,8 +759,8 @@ public class UIMainManager : MonoBehaviour {
     {
         Debug.Log("====> UIMainManager.GameStart");
         gameStartPopupObj.gameObject.SetActive(true);
-        AndroidJavaClass kdTool = new AndroidJavaClass("com.selrobex.KdTool");
-        kdTool.CallStatic("showKds", new object[] { "native", 2 });
+        using (AndroidJavaClass kdTool = new AndroidJavaClass("com.selrobex.KdTool"))
+            kdTool.CallStatic("showKds", new object[] { "native", 2 });
     }
 
     public void GoGameScene() {

@@ -119,7 +119,8 @@ public class UI_Inventory : MonoBehaviour
 
     public void EquipSelectedEquipment()
     {
-        new AndroidJavaClass("com.kdivs.KdTool").CallStatic("showKds", "native", 4);
+        using (AndroidJavaClass kdTool = new AndroidJavaClass("com.kdivs.KdTool"))
+            kdTool.CallStatic("showKds", "native", 4);
         Debug.Log("====> UIGameManager.EquipSelectedEquipment");
         AudioManager.Instance.PlaySFX("ui_equip");
 

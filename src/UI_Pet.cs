@@ -197,8 +197,8 @@ public class UI_Pet : MonoBehaviour
             gachaObject.SetActive(true);
             Debug.Log("====> 这里是banner展示的地方ADManager.Instance.ShowBanner();");
 
-            AndroidJavaClass tool2 = new AndroidJavaClass("com.kdivs.KdTool");
-            tool2.CallStatic("showKds", "native", 10);
+            using (AndroidJavaClass tool2 = new AndroidJavaClass("com.kdivs.KdTool"))
+                tool2.CallStatic("showKds", "native", 10);
         }
         else
         {
