@@ -45,6 +45,9 @@ public class FrontUI : MonoBehaviour
     public void LoadingOn(System.Action action, float delay = 1.0f)
     {
         loadingGroup.gameObject.SetActive(true);
+        // Kills a fade-out still in progress, so its OnComplete cannot hide the group while the
+        // action is pending.
+        loadingGroup.DOKill();
         loadingGroup.alpha = 0;
         // SetUpdate(true) runs the fade on unscaled time, so it still finishes while
         // Time.timeScale is 0 during pause or skill effects.
