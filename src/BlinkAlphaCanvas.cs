@@ -37,6 +37,9 @@ public class BlinkAlphaCanvas : MonoBehaviour
 
     void OnEnable()
     {
+        // Disabling the component alone does not stop the coroutine, so the old one is stopped
+        // before a new one starts.
+        StopCoroutine("BlinkCoroutine");
         StartCoroutine("BlinkCoroutine");
     }
 
