@@ -95,9 +95,9 @@ public class UI_DressingRoom : MonoBehaviour
         characterLightBulbTrans.DOKill();
         characterLightBulbTrans.DOAnchorPosX(-435, 0.8f).SetEase(Ease.InOutQuad);
 
-        // These slot tweens are not killed first, unlike the other transforms.
         for (int i = 0; i < slotRectTrans.Length; i++)
         {
+            slotRectTrans[i].DOKill();
             slotRectTrans[i].DOAnchorPos3D(prevPos[i], 0.5f).SetEase(Ease.InOutSine);
         }
 
