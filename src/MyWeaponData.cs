@@ -76,9 +76,8 @@ public class MyWeaponData
                     break;
             }
 
-            // Unlike BonusPercent this is not capped at 30, so at level 30 and above it no longer
-            // matches the bonus the next level will actually give.
-            result *= (Level + 1);
+            // Capped at 30 like BonusPercent, so it matches the bonus the next level will give.
+            result *= Mathf.Min(Level + 1, 30);
             return result;
         }
     }
@@ -174,13 +173,14 @@ public class MyWeaponData
     {
         get
         {
-            // Same tables as Damage but looping to Level + 1 with no cap at 30, so past level 29
-            // it no longer matches what Damage will return at the next level.
+            // Same tables and cap at 30 as Damage, looping to Level + 1, so it matches what Damage
+            // will return at the next level.
             BigInteger result = new BigInteger(baseData.weaponDefaultDamage);
+            int level = Mathf.Min(Level + 1, 30);
             switch (baseData.weaponClass)
             {
                 case EObjectClass.C:
-                    for (int i = 1; i < Level + 1; i++)
+                    for (int i = 1; i < level; i++)
                     {
                         if (i <= 4)
                         {
@@ -194,7 +194,7 @@ public class MyWeaponData
                     break;
 
                 case EObjectClass.B:
-                    for (int i = 1; i < Level + 1; i++)
+                    for (int i = 1; i < level; i++)
                     {
                         if (i <= 4)
                         {
@@ -208,7 +208,7 @@ public class MyWeaponData
                     break;
 
                 case EObjectClass.A:
-                    for (int i = 1; i < Level + 1; i++)
+                    for (int i = 1; i < level; i++)
                     {
                         if (i <= 4)
                         {
@@ -222,7 +222,7 @@ public class MyWeaponData
                     break;
 
                 case EObjectClass.S:
-                    for (int i = 1; i < Level + 1; i++)
+                    for (int i = 1; i < level; i++)
                     {
                         if (i <= 4)
                         {

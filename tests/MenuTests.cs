@@ -160,8 +160,12 @@ public class MenuTests
         Restart();
         Assert.True(Field("UIMainManager.weaponLimitRewardPopupObj").activeSelf);
         TestHost.Do("UIMainManager.WeaponLimitRewardRecive");
-        Assert.Equal(30, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
+        var sword = Inventory.GetWeaponData(EWeapon.SWORD_01);
+        Assert.Equal(30, sword.Level);
         Assert.Equal(4 * 5, (int)Data.crystal);
+        // At the cap the next level's preview is what the weapon has.
+        Assert.Equal(sword.Damage, sword.NextDamage);
+        Assert.Equal(sword.BonusPercent, sword.NextBonusPercent);
     }
 
     [Fact]
