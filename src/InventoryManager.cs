@@ -175,6 +175,8 @@ public class InventoryManager : MonoBehaviour
         {
             MyInventoryData json = JsonUtility.FromJson<MyInventoryData>(data);
             myData = json;
+            // A second load (the load button) replaces the list, so the lookup is rebuilt from it.
+            myWeaponDataDic.Clear();
 
             for(int i=0;i< myData.myWeaponDataList.Count;i++)
             {

@@ -125,6 +125,13 @@ public class MenuTests
         TestHost.Do("UI_Inventory.UpgradeMyWeapon");
         Assert.Equal(2, sword.Level);
         Assert.Equal(112854 - cost, (int)Data.coin);
+
+        // After the load button reloads the save, an upgrade is still saved.
+        Inventory.AddNewWeapon(EWeapon.SWORD_01, 2);
+        TestHost.Do("InventoryManager.execute2");
+        TestHost.Do("UI_Inventory.UpgradeMyWeapon");
+        Restart();
+        Assert.Equal(3, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
     }
 
     [Fact]
