@@ -106,8 +106,8 @@ public class InventoryManager : MonoBehaviour
         {
             MyWeaponData weaponData = myWeaponDataDic[key];
 
-            // Coins are checked before any change, so a failed upgrade leaves the weapon
-            // untouched.
+            // Coins, ownership and copies are checked before any change, so a failed upgrade
+            // leaves the weapon untouched.
             int needCoin = weaponData.needCoin;
             //돈없음
             if(PlayerInfo.Instance.myData.coin < needCoin)
@@ -116,6 +116,9 @@ public class InventoryManager : MonoBehaviour
                 UIMainManager.Instance.CenterMessage(LanguageManager.instance.translate("notEnoughMoney"));
                 return false;
             }
+
+            if (weaponData.IsHave == false || weaponData.HaveCount < weaponData.NextNeedCount)
+                return false;
 
             // The cost in copies is subtracted before Level rises, since NextNeedCount may depend
             // on the current level.
