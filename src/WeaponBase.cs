@@ -424,7 +424,7 @@ public class WeaponBase : MonoBehaviour
                     floor.fbe.HitSound();
                     floor.HitColor();
                 }
-                GameManager.Instance.PlayTempParticle(floor.transform.position + (Vector3.up * 1.5f));
+                GameManager.Instance.PlayTempParticle(targetPosition + (Vector3.up * 1.5f));
             }
             Debug.Log("total Time = " + totalTime);
             SpriteRenderer[] characterRenderer = PlayerController.Instance.spriteRenderers;
@@ -445,14 +445,15 @@ public class WeaponBase : MonoBehaviour
                     }
                 }
             }
-            SpriteRenderer[] array = floor.spriteRenderer;
-            for (int k = 0; k < array.Length; k++)
-            {
-                SpriteRenderer floorRenderer = array[k];
-                floorRenderer.sortingOrder -= 100;
-            }
+            // A floor broken during the combo is gone with its renderers; only a live one is touched.
             if (floor != null)
             {
+                SpriteRenderer[] array = floor.spriteRenderer;
+                for (int k = 0; k < array.Length; k++)
+                {
+                    SpriteRenderer floorRenderer = array[k];
+                    floorRenderer.sortingOrder -= 100;
+                }
                 floor.myBuilding.rigidbody2D.velocity = Vector2.zero;
                 UIGameManager.Instance.FlashScreen(0.1f, 0.1f);
                 GameManager.Instance.ShakePositionCamera(0.3f, 0.8f);

@@ -249,6 +249,29 @@ public class GameTests
     }
 
     [Fact]
+    public void ThePunchComboGivesTheKnightBackWhenItsFloorBreaksMidCombo()
+    {
+        TestHost.Boot();
+        InventoryManager.Instance.myData.selectWeaponKey = EWeapon.AXE_01;
+        TestHost.Do("UIMainManager.GameStart");
+        TestHost.Do("GameStartPopup.SetStage 0");
+        Until(() => GameManager.Instance != null && GameManager.Instance.IsGameStart && Tower != null);
+        var floor = Tower.floorList[0];
+        Until(() => floor.transform.position.y < 1.5f);
+        for (int i = 0; i < 60; i++) Knight.myWeapon.SkillGaugeUp();
+        TestHost.Do("UIGameManager.SkillOn");
+        TestHost.Do("wait 1");
+        TestHost.Do("key X 0.5"); // the attack key breaks the punched floor
+        Assert.True(floor == null);
+        TestHost.Do("wait 2"); // the combo's end
+        Assert.False(Knight.character.rigidbody2D.isKinematic);
+        Assert.Equal(1f, Knight.spriteRenderers[0].color.a);
+        Assert.False(CameraFollow.Instance.isPause);
+        Assert.False(UI.isTouchBlock);
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
     public void ABonusTowerBrokenGivesDiamonds()
     {
         TestHost.Boot();
