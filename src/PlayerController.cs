@@ -708,9 +708,9 @@ public class PlayerController : MonoBehaviour
         petCriticalPercent = 0;
         petShieldCoolTime = 0;
         petGoldBonus = 0;
+        petBonusHeart = 0;
 
-        // Only the last value of each ability type is kept. petBonusHeart is not reset here, so it
-        // carries over from an earlier pet.
+        // Only the last value of each ability type is kept.
         for (int i = 0; i < myPetData.petAbilitys.Length; i++)
         {
             switch (myPetData.petAbilitys[i])

@@ -10,6 +10,7 @@ public class SkillSlash : MonoBehaviour
     public bool followCamera;
 
     public float speedPerSec = 30f;
+    private bool isDie;
 
     void Awake()
     {
@@ -32,6 +33,7 @@ public class SkillSlash : MonoBehaviour
 
     void SelfDie()
     {
+        isDie = true;
         UIGameManager.Instance.TouchBlockOff();
         if (followCamera)
         {
@@ -75,7 +77,8 @@ public class SkillSlash : MonoBehaviour
     {
         Floor floor = col.GetComponentInParent<Floor>();
 
-        if (floor == null)
+        // Floors met after the slash has ended, before it is destroyed, are not hit again.
+        if (floor == null || isDie)
             return;
 
         // The slash pays the floor's hp plus one to break through and deals its full starting

@@ -171,6 +171,7 @@ public class WeaponBase : MonoBehaviour
 
     private void SkillMagicSpell()
     {
+        skillGaugeStop = true;
         // This is set before the coroutine starts. The coroutine's realtime waits add up to about
         // 4.7 s: 1 + 0.7 + 2.5 + 0.5.
         GameManager.Instance.SkillOverWaitTime = 4.7f;
