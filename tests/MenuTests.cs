@@ -132,10 +132,17 @@ public class MenuTests
         TestHost.Do("UI_Inventory.UpgradeMyWeapon");
         Assert.Equal(2, sword.Level);
         Assert.Equal(112854 - cost, (int)Data.coin);
+
+        // After the load button reloads the save, an upgrade is still saved.
+        Inventory.AddNewWeapon(EWeapon.SWORD_01, 2);
+        TestHost.Do("InventoryManager.execute2");
+        TestHost.Do("UI_Inventory.UpgradeMyWeapon");
+        Restart();
+        Assert.Equal(3, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
     }
 
     [Fact]
-    public void UpgradingWithoutCoinsIsRefused()
+    public void UpgradingWithoutCoinsCopiesOrTheWeaponIsRefused()
     {
         Menu();
         TestHost.Do("UIMainManager.ScrollMoveIndex 0");
@@ -143,6 +150,18 @@ public class MenuTests
         TestHost.Do("UI_Inventory.UpgradeSelectWeapon");
         Assert.Equal(1, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
         Assert.Equal(Word("notEnoughMoney"), ((RectTransform)TestHost.Show("UIMainManager.myCanvasRect")).GetComponentInChildren<Message>().GetComponent<UnityEngine.UI.Text>().text);
+
+        // With coins: one copy is too few; an unowned weapon picked after an upgradable one keeps
+        // the upgrade button on, and is not upgraded either.
+        TestHost.Do("UIMainManager.AddCoin");
+        TestHost.Do("UI_Inventory.UpgradeSelectWeapon");
+        Assert.Equal(1, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
+        Inventory.AddNewWeapon(EWeapon.SWORD_01, 2);
+        EquipmentSlotManager.Instance.GetWeaponSlot(0).SelectThis();
+        EquipmentSlotManager.Instance.GetWeaponSlot((int)EWeapon.AXE_01).SelectThis();
+        Assert.True(Field("WeaponInfoPopup.upgradeButtonObj").activeSelf);
+        TestHost.Do("UI_Inventory.UpgradeSelectWeapon");
+        Assert.Equal(0, Inventory.GetWeaponData(EWeapon.AXE_01).Level);
     }
 
     [Fact]
@@ -167,8 +186,12 @@ public class MenuTests
         Restart();
         Assert.True(Field("UIMainManager.weaponLimitRewardPopupObj").activeSelf);
         TestHost.Do("UIMainManager.WeaponLimitRewardRecive");
-        Assert.Equal(30, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
+        var sword = Inventory.GetWeaponData(EWeapon.SWORD_01);
+        Assert.Equal(30, sword.Level);
         Assert.Equal(4 * 5, (int)Data.crystal);
+        // At the cap the next level's preview is what the weapon has.
+        Assert.Equal(sword.Damage, sword.NextDamage);
+        Assert.Equal(sword.BonusPercent, sword.NextBonusPercent);
     }
 
     [Fact]
