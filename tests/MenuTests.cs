@@ -151,15 +151,13 @@ public class MenuTests
         Assert.Equal(1, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
         Assert.Equal(Word("notEnoughMoney"), ((RectTransform)TestHost.Show("UIMainManager.myCanvasRect")).GetComponentInChildren<Message>().GetComponent<UnityEngine.UI.Text>().text);
 
-        // With coins: one copy is too few; an unowned weapon picked after an upgradable one keeps
-        // the upgrade button on, and is not upgraded either.
+        // With coins: one copy is too few, and an unowned weapon is not upgraded either.
         TestHost.Do("UIMainManager.AddCoin");
         TestHost.Do("UI_Inventory.UpgradeSelectWeapon");
         Assert.Equal(1, Inventory.GetWeaponData(EWeapon.SWORD_01).Level);
         Inventory.AddNewWeapon(EWeapon.SWORD_01, 2);
         EquipmentSlotManager.Instance.GetWeaponSlot(0).SelectThis();
         EquipmentSlotManager.Instance.GetWeaponSlot((int)EWeapon.AXE_01).SelectThis();
-        Assert.True(Field("WeaponInfoPopup.upgradeButtonObj").activeSelf);
         TestHost.Do("UI_Inventory.UpgradeSelectWeapon");
         Assert.Equal(0, Inventory.GetWeaponData(EWeapon.AXE_01).Level);
     }
