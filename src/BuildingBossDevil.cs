@@ -139,11 +139,11 @@ public class BuildingBossDevil : Building
 				PartternStart();
 				// Lowers the threshold past every step already crossed, so one big hit starts only
 				// one pattern. Example: at ratio 0.30 with target 0.8, the target becomes 0.55,
-				// then 0.30, and the loop stops there.
-				if (ratio < targetRatio)
+				// then 0.30, then 0.05, and the loop stops there.
+				if (ratio <= targetRatio)
 				{
 					targetRatio -= decreaseTargetRatio;
-					while (ratio < targetRatio)
+					while (ratio <= targetRatio)
 					{
 						targetRatio -= decreaseTargetRatio;
 					}

@@ -79,10 +79,10 @@ public class BuildingBossEagle : Building
 
         // The target drops below the current ratio so one dive covers any thresholds already
         // passed.
-        if (currentRatio < targetRatio)
+        if (currentRatio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
-            while (currentRatio < targetRatio)
+            while (currentRatio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;

@@ -65,10 +65,10 @@ public class BuildingBossSphinx : Building
         float ratio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
         // Step past every threshold already crossed so one big hit cannot queue several slams;
         // e.g. ratio 0.43 with target 0.9 moves it to 0.7, then 0.5, then 0.3.
-        if (ratio < targetRatio)
+        if (ratio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
-            while (ratio < targetRatio)
+            while (ratio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;

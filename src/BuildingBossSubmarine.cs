@@ -118,11 +118,11 @@ public class BuildingBossSubmarine : Building
 
         // The threshold is lowered past the current ratio so big damage does not retrigger at
         // once. For example, ratio 0.40 moves the target 0.85 to 0.60, then 0.35.
-        if (currentRatio < targetRatio)
+        if (currentRatio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
             Debug.Log(targetRatio);
-            while (currentRatio < targetRatio)
+            while (currentRatio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;

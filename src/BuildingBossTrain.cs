@@ -55,10 +55,10 @@ public class BuildingBossTrain : Building
         float ratio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
         // Skip every threshold already passed, e.g. ratio 0.5 with target 0.9 moves it to 0.75,
         // then 0.6, then 0.45.
-        if(ratio < targetRatio)
+        if(ratio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
-            while(ratio < targetRatio)
+            while(ratio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;

@@ -86,12 +86,12 @@ public class BuildingRoseBoss : Building
 
 		// Integer percent of the first floor's hp, e.g. 430/1000 gives 0.43.
 		float percent = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
-		if(percent < targetRatio)
+		if(percent <= targetRatio)
 		{
 			targetRatio -= decreaseTargetRatio;
 			
 			// Skips every threshold already passed, so one big hit starts only one pattern.
-			while (percent < targetRatio)
+			while (percent <= targetRatio)
 			{
 				// 감소
 				targetRatio -= decreaseTargetRatio;

@@ -283,6 +283,34 @@ public class GameTests
         Assert.IsType(boss, Tower);
     }
 
+    [Theory]
+    [InlineData(1, 855)] // the submarine rises and drops bombs at 85 %
+    [InlineData(3, 905)] // the sphinx fades at 90 %, then slams at the next hit
+    [InlineData(5, 805)] // the devil drops fireballs or slams at 80 %
+    public void AHitLeavingABossAtAThresholdStartsOnePattern(int stage, int permille)
+    {
+        var boss = Boss(stage);
+        TestHost.Do("wait 2");
+        var floor = boss.floorList[0];
+        bool Busy() => (bool)SceneKit.Get(boss, "isSkilling") || floor.isInvincible;
+        Knight.FloorAttack(floor, floor.nowHp - floor.maxHp * permille / 1000); // its whole percent is the threshold
+        Assert.True(Busy());
+        if (stage == 3) // the fade gives way after 2 s to the slam at the next hit
+        {
+            Until(() => !Busy());
+            Knight.FloorAttack(floor, 1);
+        }
+        Until(() => !Busy() || stage != 1 && (bool)SceneKit.Get(boss, "isDropDown"), 15); // (the submarine does not drop)
+        if (Busy())
+        {
+            TestHost.Do("UIGameManager.ShieldOn"); // bounces the slam
+            Until(() => !Busy());
+        }
+        TestHost.Do("wait 1");
+        Knight.FloorAttack(floor, 1); // at the same whole percent
+        Assert.False(Busy());
+    }
+
     [Fact]
     public void TheEagleDivesAtEveryHpThresholdAndTheShieldBouncesIt()
     {
