@@ -75,7 +75,11 @@ public class BuildingBossSphinx : Building
             }
         }
 
-        transform.DOMoveY(targetY, 0.6f);
+        // The climb back is the tween's alone: the body is held still until it ends, then falls
+        // again unless a new pattern has begun.
+        rigidbody2D.isKinematic = true;
+        rigidbody2D.velocity = Vector2.zero;
+        transform.DOMoveY(targetY, 0.6f).OnComplete(() => { if (!isSkilling) rigidbody2D.isKinematic = false; });
         isDownSkill = false;
         floorList[0].spriteRenderer[2].DOColor(new Color(1, 1, 1, 0.0f), 0.3f);
     }

@@ -65,7 +65,11 @@ public class BuildingBossTrain : Building
             }
         }
 
-        transform.DOMoveY(targetY, 0.6f);
+        // The climb back is the tween's alone: the body is held still until it ends, then falls
+        // again unless a new pattern has begun.
+        rigidbody2D.isKinematic = true;
+        rigidbody2D.velocity = Vector2.zero;
+        transform.DOMoveY(targetY, 0.6f).OnComplete(() => { if (!isSkilling) rigidbody2D.isKinematic = false; });
         isDownSkill = false;
         anim.CrossFade("Idle", 0.3f);
     }

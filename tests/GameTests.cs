@@ -312,6 +312,21 @@ public class GameTests
     }
 
     [Fact]
+    public void TheTrainClimbsBackAfterItsSlamAndFallsAgain()
+    {
+        var train = Boss(4);
+        Until(() => train.IsOnGround);
+        var floor = train.floorList[0];
+        Knight.FloorAttack(floor, floor.nowHp - floor.maxHp * 89 / 100);
+        Until(() => (bool)SceneKit.Get(train, "isDropDown"));
+        TestHost.Do("UIGameManager.ShieldOn");
+        Until(() => !(bool)SceneKit.Get(train, "isDropDown"));
+        TestHost.Do("wait 0.5");
+        Assert.Equal(0, train.rigidbody2D.velocity.y); // the climb gathers no fall speed
+        Until(() => train.IsOnGround);
+    }
+
+    [Fact]
     public void TheEagleDivesAtEveryHpThresholdAndTheShieldBouncesIt()
     {
         var eagle = (BuildingBossEagle)Boss(2);
