@@ -252,7 +252,7 @@ public static class GameScene
     // order First/Second/Third Normal, Special — then its boss.
     static readonly (string info, Color color, string towers)[] stages =
     {
-        ("StageForestInfo", new Color(0.55f, 0.8f, 0.55f), "woodBuildingSrc:WoodEffect slimeSrc:SlimeBigEffect wood2BuildingSrc:WoodEffect2 mushroomSrc:MushroomEffect wood3BuildingSrc:WoodEffect3 flowerSrc:FlowerEffect"),
+        ("StageForestInfo", new Color(0.55f, 0.8f, 0.55f), "woodBuildingSrc:WoodEffect mushroomSrc:MushroomEffect wood2BuildingSrc:WoodEffect2 slimeSrc:SlimeBigEffect wood3BuildingSrc:WoodEffect3 flowerSrc:FlowerEffect"),
         ("StageDeepSeatInfo", new Color(0.2f, 0.4f, 0.7f), "fish01Src:FishEffect fuguSrc:FuguEffect fish02Src:Fish2Effect squidSrc:SquidEffect fish03Src:Fish3Effect whaleSrc:WhaleEffect"),
         ("StageSkyInfo", new Color(0.55f, 0.8f, 1f), "cloud01Src:CloudEffect birdSrc:BirdEffect cloud02Src:Cloud2Effect wingSlimeSrc:WingSlimeEffect cloud03Src:Cloud3Effect rocketSrc:RocketEffect"),
         ("StageDesertInfo", new Color(0.95f, 0.85f, 0.5f), "cactus01Src:CactusEffect ammoSrc:AmmoniteEffect cactus02Src:Cactus2Effect cobraSrc:CobraEffect cactus03Src:Cactus3Effect scorpionSrc:ScorpionEffect"),

@@ -49,15 +49,13 @@ public class StageForestInfo : StageInfo
     private void Awake()
     {
         Instance = this;
-        // Unlike the other stages, registration happens once in Awake, so re-enabling the forest
-        // does not make it the active stage again; BuildingManager must exist before this Awake
-        // runs.
-        BuildingManager.Instance.selectStageInfo = this;
     }
 
     private void OnEnable()
     {
-        // Only the background colour is reapplied on enable.
+        // Registration happens on every enable, so re-enabling the forest makes it the active
+        // stage again.
+        BuildingManager.Instance.selectStageInfo = this;
         Camera.main.backgroundColor = bgColor;
     }
 
@@ -130,8 +128,7 @@ public class StageForestInfo : StageInfo
     }
     public override void SpawnFirstSpecial()
     {
-        // The first and second special spawns both use the slime prefab.
-        GameObject obj = Instantiate(slimeSrc, new Vector3(0f, PlayerController.Instance.transform.position.y + 16f, 0f), Quaternion.identity);
+        GameObject obj = Instantiate(mushroomSrc, new Vector3(0f, PlayerController.Instance.transform.position.y + 16f, 0f), Quaternion.identity);
         Building build = obj.GetComponent<Building>();
         BuildingManager.Instance.AddBuilding(build);
     }
@@ -143,8 +140,6 @@ public class StageForestInfo : StageInfo
     }
     public override void SpawnSecondSpecial()
     {
-        // This reuses the slime prefab from the first special spawn, so the two tiers spawn the
-        // same structure.
         GameObject obj = Instantiate(slimeSrc, new Vector3(0f, PlayerController.Instance.transform.position.y + 16f, 0f), Quaternion.identity);
         Building build = obj.GetComponent<Building>();
         BuildingManager.Instance.AddBuilding(build);

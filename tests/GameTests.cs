@@ -327,6 +327,18 @@ public class GameTests
     }
 
     [Fact]
+    public void TheForestsSpecialTowersAreTheMushroomTheSlimeAndTheFlower()
+    {
+        Play(0);
+        var forest = (StageForestInfo)Manager.selectStageInfo;
+        forest.SpawnFirstSpecial();
+        forest.SpawnSecondSpecial();
+        forest.SpawnThirdSpecial();
+        Assert.Equal(new[] { typeof(MushroomEffect), typeof(SlimeBigEffect), typeof(FlowerEffect) },
+            Manager.spawnBuildingList.Skip(1).Select(b => b.floorList[0].fbe.GetType()));
+    }
+
+    [Fact]
     public void TheEagleDivesAtEveryHpThresholdAndTheShieldBouncesIt()
     {
         var eagle = (BuildingBossEagle)Boss(2);
