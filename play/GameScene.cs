@@ -49,8 +49,7 @@ public static class GameScene
         var done = UI("tutorialCompletePopup", canvas, typeof(CanvasGroup), typeof(Image)).Off();
         done.AddComponent<TutorialIngameComplete>().Set("canvasGroup", done.GetComponent<CanvasGroup>());
         Fill<RectTransform>(done.GetComponent<TutorialIngameComplete>(), done.transform, "contentTrans");
-        // Two floors: the last panel freezes time, and one strike must clear the landed tower so the
-        // next spawn call (the third) lets time run again.
+        // Two floors: one strike clears the landed tower.
         bm.Set("tutorialCompletePopup", done)
             .Set("tutorialBuildingSrc", Tower("TutorialTower", "WoodEffect", 2))
             .Set("itemSrc", Tower("ItemTower", "ItemEffect", 3, typeof(BuildingItem), EBuilding.ITEM, EFloorType.ITEM))

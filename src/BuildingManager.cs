@@ -247,6 +247,7 @@ public class BuildingManager : MonoBehaviour
         }
 
         tutorial04.SetActive(false);
+        Time.timeScale = 1.0f;
         yield return new WaitForSeconds(0.8f);
 
         tutorialCompletePopup.SetActive(true);

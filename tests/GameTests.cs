@@ -418,8 +418,10 @@ public class GameTests
         Assert.True(GameManager.Instance == null);
     }
 
-    [Fact]
-    public void TheFirstTutorialWalksThroughItsFourPanelsAndPays()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)] // the second tower broken in the second before the last panel
+    public void TheFirstTutorialWalksThroughItsFourPanelsAndPays(bool breakBeforeLastPanel)
     {
         TestHost.Boot();
         TestHost.Do("UIMainManager.GameStart");
@@ -428,9 +430,9 @@ public class GameTests
         {
             Until(() => Manager != null && ((GameObject)SceneKit.Get(Manager, "tutorial0" + i)).activeSelf, 15);
             TestHost.Do("BuildingManager.Tutorial0" + i + "Progress");
-            if (i == 2) BreakTower();
+            if (i == 2 || i == 3 && breakBeforeLastPanel) BreakTower();
         }
-        TestHost.Do("UIGameManager.Attack"); // the last panel's strike, with time frozen
+        if (!breakBeforeLastPanel) TestHost.Do("UIGameManager.Attack"); // the last panel's strike
         Until(() => ((GameObject)SceneKit.Get(Manager, "tutorialCompletePopup")).activeSelf);
         Assert.True(PlayerInfo.Instance.myData.isShowTutorials);
         TestHost.Do("wait 2");
