@@ -78,9 +78,8 @@ public class Building : MonoBehaviour
 				break;
 
 			case EBuilding.RANDOM:
-				// Random.Range is evaluated again on every loop check, so the final count is not
-				// one fixed draw from 6 to 11.
-				for (int i = 0; i < UnityEngine.Random.Range(6, 12); i++)
+				// One draw gives the floor count, 6 to 11.
+				for (int i = 0, count = UnityEngine.Random.Range(6, 12); i < count; i++)
 				{
 					GameObject f = null;
 					// Floor 0 is always floorObjs[0]; higher floors pick another prefab (index 1
@@ -159,13 +158,14 @@ public class Building : MonoBehaviour
 	private void BuildingInit()
     {
         boxCollider2D = GetComponent<BoxCollider2D>();
+        spawnBlockNum = floorList.Count;
 
         Vector2 size, offset;
 
         size = boxCollider2D.size;
         // Collider covers all floors less the overlaps, e.g. 5 floors of 3.79 with offset 0.2 give
         // 17.95; its offset puts the bottom edge at the pivot.
-        size = new Vector2(size.x, floorObjs.Count * buildingHeight - this.offset * floorObjs.Count);
+        size = new Vector2(size.x, spawnBlockNum * buildingHeight - this.offset * spawnBlockNum);
         offset = new Vector2(0, size.y / 2f);
 
         boxCollider2D.size = size;
@@ -401,7 +401,7 @@ public class Building : MonoBehaviour
         IsOnGround = false;
 
         int count = floorList.Count;
-        int offsetIndex = floorObjs.Count - count;
+        int offsetIndex = spawnBlockNum - count;
 
 
         Vector2 size, offset;
