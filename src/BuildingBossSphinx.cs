@@ -65,17 +65,21 @@ public class BuildingBossSphinx : Building
         float ratio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
         // Step past every threshold already crossed so one big hit cannot queue several slams;
         // e.g. ratio 0.43 with target 0.9 moves it to 0.7, then 0.5, then 0.3.
-        if (ratio < targetRatio)
+        if (ratio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
-            while (ratio < targetRatio)
+            while (ratio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;
             }
         }
 
-        transform.DOMoveY(targetY, 0.6f);
+        // The climb back is the tween's alone: the body is held still until it ends, then falls
+        // again unless a new pattern has begun.
+        rigidbody2D.isKinematic = true;
+        rigidbody2D.velocity = Vector2.zero;
+        transform.DOMoveY(targetY, 0.6f).OnComplete(() => { if (!isSkilling) rigidbody2D.isKinematic = false; });
         isDownSkill = false;
         floorList[0].spriteRenderer[2].DOColor(new Color(1, 1, 1, 0.0f), 0.3f);
     }

@@ -55,17 +55,21 @@ public class BuildingBossTrain : Building
         float ratio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
         // Skip every threshold already passed, e.g. ratio 0.5 with target 0.9 moves it to 0.75,
         // then 0.6, then 0.45.
-        if(ratio < targetRatio)
+        if(ratio <= targetRatio)
         {
             targetRatio -= decreaseTargetRatio;
-            while(ratio < targetRatio)
+            while(ratio <= targetRatio)
             {
                 Debug.Log(targetRatio);
                 targetRatio -= decreaseTargetRatio;
             }
         }
 
-        transform.DOMoveY(targetY, 0.6f);
+        // The climb back is the tween's alone: the body is held still until it ends, then falls
+        // again unless a new pattern has begun.
+        rigidbody2D.isKinematic = true;
+        rigidbody2D.velocity = Vector2.zero;
+        transform.DOMoveY(targetY, 0.6f).OnComplete(() => { if (!isSkilling) rigidbody2D.isKinematic = false; });
         isDownSkill = false;
         anim.CrossFade("Idle", 0.3f);
     }

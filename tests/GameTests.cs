@@ -310,6 +310,61 @@ public class GameTests
         Assert.IsType(boss, Tower);
     }
 
+    [Theory]
+    [InlineData(1, 855)] // the submarine rises and drops bombs at 85 %
+    [InlineData(3, 905)] // the sphinx fades at 90 %, then slams at the next hit
+    [InlineData(5, 805)] // the devil drops fireballs or slams at 80 %
+    public void AHitLeavingABossAtAThresholdStartsOnePattern(int stage, int permille)
+    {
+        var boss = Boss(stage);
+        TestHost.Do("wait 2");
+        var floor = boss.floorList[0];
+        bool Busy() => (bool)SceneKit.Get(boss, "isSkilling") || floor.isInvincible;
+        Knight.FloorAttack(floor, floor.nowHp - floor.maxHp * permille / 1000); // its whole percent is the threshold
+        Assert.True(Busy());
+        if (stage == 3) // the fade gives way after 2 s to the slam at the next hit
+        {
+            Until(() => !Busy());
+            Knight.FloorAttack(floor, 1);
+        }
+        Until(() => !Busy() || stage != 1 && (bool)SceneKit.Get(boss, "isDropDown"), 15); // (the submarine does not drop)
+        if (Busy())
+        {
+            TestHost.Do("UIGameManager.ShieldOn"); // bounces the slam
+            Until(() => !Busy());
+        }
+        TestHost.Do("wait 1");
+        Knight.FloorAttack(floor, 1); // at the same whole percent
+        Assert.False(Busy());
+    }
+
+    [Fact]
+    public void TheTrainClimbsBackAfterItsSlamAndFallsAgain()
+    {
+        var train = Boss(4);
+        Until(() => train.IsOnGround);
+        var floor = train.floorList[0];
+        Knight.FloorAttack(floor, floor.nowHp - floor.maxHp * 89 / 100);
+        Until(() => (bool)SceneKit.Get(train, "isDropDown"));
+        TestHost.Do("UIGameManager.ShieldOn");
+        Until(() => !(bool)SceneKit.Get(train, "isDropDown"));
+        TestHost.Do("wait 0.5");
+        Assert.Equal(0, train.rigidbody2D.velocity.y); // the climb gathers no fall speed
+        Until(() => train.IsOnGround);
+    }
+
+    [Fact]
+    public void TheForestsSpecialTowersAreTheMushroomTheSlimeAndTheFlower()
+    {
+        Play(0);
+        var forest = (StageForestInfo)Manager.selectStageInfo;
+        forest.SpawnFirstSpecial();
+        forest.SpawnSecondSpecial();
+        forest.SpawnThirdSpecial();
+        Assert.Equal(new[] { typeof(MushroomEffect), typeof(SlimeBigEffect), typeof(FlowerEffect) },
+            Manager.spawnBuildingList.Skip(1).Select(b => b.floorList[0].fbe.GetType()));
+    }
+
     [Fact]
     public void TheEagleDivesAtEveryHpThresholdAndTheShieldBouncesIt()
     {
@@ -390,8 +445,10 @@ public class GameTests
         Assert.True(GameManager.Instance == null);
     }
 
-    [Fact]
-    public void TheFirstTutorialWalksThroughItsFourPanelsAndPays()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)] // the second tower broken in the second before the last panel
+    public void TheFirstTutorialWalksThroughItsFourPanelsAndPays(bool breakBeforeLastPanel)
     {
         TestHost.Boot();
         TestHost.Do("UIMainManager.GameStart");
@@ -400,9 +457,9 @@ public class GameTests
         {
             Until(() => Manager != null && ((GameObject)SceneKit.Get(Manager, "tutorial0" + i)).activeSelf, 15);
             TestHost.Do("BuildingManager.Tutorial0" + i + "Progress");
-            if (i == 2) BreakTower();
+            if (i == 2 || i == 3 && breakBeforeLastPanel) BreakTower();
         }
-        TestHost.Do("UIGameManager.Attack"); // the last panel's strike, with time frozen
+        if (!breakBeforeLastPanel) TestHost.Do("UIGameManager.Attack"); // the last panel's strike
         Until(() => ((GameObject)SceneKit.Get(Manager, "tutorialCompletePopup")).activeSelf);
         Assert.True(PlayerInfo.Instance.myData.isShowTutorials);
         TestHost.Do("wait 2");
