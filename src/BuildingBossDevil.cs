@@ -136,7 +136,7 @@ public class BuildingBossDevil : Building
 
 			if (ratio <= targetRatio)
 			{
-				PartternStart();
+				PatternStart();
 				// Lowers the threshold past every step already crossed, so one big hit starts only
 				// one pattern. Example: at ratio 0.30 with target 0.8, the target becomes 0.55,
 				// then 0.30, then 0.05, and the loop stops there.
@@ -152,7 +152,7 @@ public class BuildingBossDevil : Building
 		}
 	}
 
-	void PartternStart()
+	void PatternStart()
 	{
 		if (Random.Range(0, 2) == 0)
 		{
@@ -160,7 +160,7 @@ public class BuildingBossDevil : Building
 		}
 		else
 		{
-			StartCoroutine(PartternCoroutine());
+			StartCoroutine(PatternCoroutine());
 		}
 	}
 
@@ -259,7 +259,7 @@ public class BuildingBossDevil : Building
 	/// Teleport slam: hide the boss far above the play area, then drop it fast from 9 units above
 	/// the player; AfterBounce ends the pattern.
 	/// </summary>
-	IEnumerator PartternCoroutine()
+	IEnumerator PatternCoroutine()
 	{
 		floorList[0].isInvincible = true;
 		isDownSkill = true;

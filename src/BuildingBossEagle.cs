@@ -159,17 +159,17 @@ public class BuildingBossEagle : Building
 
             if (currentRatio <= targetRatio)
             {
-                PartternStart();
+                PatternStart();
             }
         }
     }
 
-    private void PartternStart()
+    private void PatternStart()
     {
-        StartCoroutine(PartternCoroutine());
+        StartCoroutine(PatternCoroutine());
     }
 
-    IEnumerator PartternCoroutine()
+    IEnumerator PatternCoroutine()
     {
         // During the 1.2 s wind-up the stack drifts down at 0.2 units/s.
         isSkilling = true;

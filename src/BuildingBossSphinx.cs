@@ -104,7 +104,7 @@ public class BuildingBossSphinx : Building
             float ratio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
             if (ratio <= targetRatio)
             {
-                PartternStart();
+                PatternStart();
             }
         }
     }
@@ -113,7 +113,7 @@ public class BuildingBossSphinx : Building
     /// The first threshold always runs the fade cycle; only after isInvinsible is set do later
     /// thresholds slam.
     /// </summary>
-    void PartternStart()
+    void PatternStart()
     {
         if (!isInvinsible)
         {
@@ -121,14 +121,14 @@ public class BuildingBossSphinx : Building
         }
         else
         {
-            StartCoroutine(PartternCoroutine());
+            StartCoroutine(PatternCoroutine());
         }
     }
     /// <summary>
     /// Lifts, shows the overlay sprite, gives a slight downward nudge after 1.1 s, then after 0.3 s
     /// drops at 50 with the speed cap raised to match.
     /// </summary>
-    IEnumerator PartternCoroutine()
+    IEnumerator PatternCoroutine()
     {
         isDownSkill = true;
         isSkilling = true;

@@ -61,18 +61,18 @@ public class BuildingBossSubmarine : Building
 
             if (currentRatio <= targetRatio)
             {
-                PartternStart();
+                PatternStart();
             }
         }
     }
 
-    private void PartternStart()
+    private void PatternStart()
     {
         isSkilling = true;
-        StartCoroutine(PartternCoroutine());
+        StartCoroutine(PatternCoroutine());
     }
 
-    IEnumerator PartternCoroutine()
+    IEnumerator PatternCoroutine()
     {
         // Gravity is saved here and restored at the end of the pattern. A second run while one is
         // active would overwrite the saved value.

@@ -94,20 +94,20 @@ public class BuildingBossTrain : Building
             float ratio = (floorList[0].nowHp * 100 / floorList[0].maxHp).IntValue() / 100f;
             if (ratio <= targetRatio)
             {
-                PartternStart();
+                PatternStart();
             }
         }
     }
 
-    void PartternStart()
+    void PatternStart()
     {
-        StartCoroutine(PartternCoroutine());
+        StartCoroutine(PatternCoroutine());
     }
     /// <summary>
     /// Plays Attack while lifting, nudges down after 1.1 s, then drops at 50 after 0.3 s with the
     /// speed cap raised to 50.
     /// </summary>
-    IEnumerator PartternCoroutine()
+    IEnumerator PatternCoroutine()
     {
         isDownSkill = true;
         isSkilling = true;

@@ -38,16 +38,16 @@ public class BuildingRoseBoss : Building
 	#endregion
 
 
-	private void PartternStart()
+	private void PatternStart()
     {
         isSkilling = true;
-        StartCoroutine(PartternCoroutine());
+        StartCoroutine(PatternCoroutine());
     }
 
     /// <summary>
     /// Gravity is turned off and the tower kinematic, so the set velocity moves it straight up.
     /// </summary>
-    IEnumerator PartternCoroutine()
+    IEnumerator PatternCoroutine()
     {
         prevGravityScale = rigidbody2D.gravityScale;
         rigidbody2D.gravityScale = 0;
@@ -117,7 +117,7 @@ public class BuildingRoseBoss : Building
 
         if(percent <= targetRatio)
 		{
-            PartternStart();
+            PatternStart();
 		}
 
 		
