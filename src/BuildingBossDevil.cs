@@ -45,10 +45,10 @@ public class BuildingBossDevil : Building
 	/// </summary>
 	protected override void BeforeDestroy()
 	{
-		var b = Random.Range(75, 85);
-		PlayerInfo.Instance.AddDiamond(b, true, 1.6f, 0.6f);
+		var randDiamond = Random.Range(75, 85);
+		PlayerInfo.Instance.AddDiamond(randDiamond, true, 1.6f, 0.6f);
 		GameManager.Instance.DiamondEffect(transform.position);
-		UIGameManager.Instance.GetDiamond(b);
+		UIGameManager.Instance.GetDiamond(randDiamond);
 		UIGameManager.Instance.getItemDirectionManager.GetDiamond();
 	}
 
@@ -118,7 +118,7 @@ public class BuildingBossDevil : Building
 		yield return null;
 	}
 
-	List<GameObject> spawnStones = new List<GameObject>();
+	List<GameObject> spawnFireballs = new List<GameObject>();
 
 	float targetRatio = 0.8f;
 	float decreaseTargetRatio = 0.25f;
@@ -180,12 +180,12 @@ public class BuildingBossDevil : Building
 		transform.DOMoveY(2.6f, 1);
 		magicObj = Instantiate(magicCirlceSrc, new Vector3(0, 6.3f, 0), Quaternion.identity);
 
-		var evr = magicObj.GetComponentsInChildren<SpriteRenderer>();
+		var circleRenderers = magicObj.GetComponentsInChildren<SpriteRenderer>();
 
-		foreach (var i in evr)
+		foreach (var sr in circleRenderers)
 		{
-			i.color = new Color(1, 1, 1, 0);
-			i.DOColor(Color.white, 0.6f);
+			sr.color = new Color(1, 1, 1, 0);
+			sr.DOColor(Color.white, 0.6f);
 		}
 
 		yield return new WaitForSeconds(1.2f);
@@ -197,15 +197,15 @@ public class BuildingBossDevil : Building
 			var fireball = Instantiate(fireballSrc, new Vector3(-2.8f + 2.8f * Random.Range(0, 3), 14, 0), Quaternion.identity);
 			var cs = fireball.GetComponent<FloorFireBall>();
 			// Fireballs are tracked so OnDisable can remove any still in flight.
-			spawnStones.Add(fireball);
+			spawnFireballs.Add(fireball);
 			cs.transform.localScale = Vector3.one;
 			cs.rigidbody2D.velocity = Vector3.down * 20.0f;
 			yield return waitForSeconds;
 		}
 
-		foreach (var i in evr)
+		foreach (var sr in circleRenderers)
 		{
-			i.DOColor(new Color(1, 1, 1, 0), 0.6f);
+			sr.DOColor(new Color(1, 1, 1, 0), 0.6f);
 		}
 
 		yield return new WaitForSeconds(0.6f);
@@ -243,15 +243,15 @@ public class BuildingBossDevil : Building
 			Destroy(magicObj);
 		}
 
-		for (int i = 0; i < spawnStones.Count; i++)
+		for (int i = 0; i < spawnFireballs.Count; i++)
 		{
-			if (spawnStones[i] != null)
+			if (spawnFireballs[i] != null)
 			{
-				Destroy(spawnStones[i]);
+				Destroy(spawnFireballs[i]);
 			}
 		}
 
-		spawnStones.Clear();
+		spawnFireballs.Clear();
 
 	}
 
