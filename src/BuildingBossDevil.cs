@@ -177,7 +177,7 @@ public class BuildingBossDevil : Building
 		rigidbody2D.isKinematic = true;
 		yield return null;
 
-		transform.DOMoveY(2.6f, 1);
+		transform.DOMoveY(targetY, 1);
 		magicObj = Instantiate(magicCirlceSrc, new Vector3(0, 6.3f, 0), Quaternion.identity);
 
 		var circleRenderers = magicObj.GetComponentsInChildren<SpriteRenderer>();
