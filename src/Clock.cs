@@ -33,15 +33,15 @@ public class Clock : MonoBehaviour
         int hour = now.Hour;
 
         // 30 degrees per hour; Hour runs 0..23, so 15:00 gives 450, the same pose as 90.
-        float inputHLerp = 360f / 12f;
+        float degreesPerHour = 360f / 12f;
 
         // 6 degrees per minute or second, so 45 gives 270.
-        float inputMLerp = 360f / 60f;
-        float secondsValue = inputMLerp * sec;
+        float degreesPerMinute = 360f / 60f;
+        float secondsValue = degreesPerMinute * sec;
 
-        float hourFloatValue = inputHLerp * hour;
+        float hourFloatValue = degreesPerHour * hour;
 
-        float minuteValue = inputMLerp * minute;
+        float minuteValue = degreesPerMinute * minute;
 
         // Negative z turns the hands clockwise.
         minuteTrans.localRotation = Quaternion.Euler(0, 0, -minuteValue);
@@ -56,8 +56,8 @@ public class Clock : MonoBehaviour
         // Each hand is set only when its unit changes, not every frame.
         if (prevSec != now.Second)
         {
-            float inputMLerp = 360f / 60f;
-            float secondsValue = inputMLerp * now.Second;
+            float degreesPerMinute = 360f / 60f;
+            float secondsValue = degreesPerMinute * now.Second;
             secondsTrans.localRotation = Quaternion.Euler(0, 0, -secondsValue);
         }
 
@@ -65,15 +65,15 @@ public class Clock : MonoBehaviour
         // first frame.
         if (prevMinute != now.Minute)
         {
-            float inputMLerp = 360f / 60f;
-            float minuteValue = inputMLerp * now.Minute;
+            float degreesPerMinute = 360f / 60f;
+            float minuteValue = degreesPerMinute * now.Minute;
             minuteTrans.localRotation = Quaternion.Euler(0, 0, -minuteValue);
         }
 
         if (prevHour != now.Hour)
         {
-            float inputHLerp = 360f / 12f;
-            float hourFloatValue = inputHLerp * now.Hour;
+            float degreesPerHour = 360f / 12f;
+            float hourFloatValue = degreesPerHour * now.Hour;
             hourTrans.localRotation = Quaternion.Euler(0, 0, -hourFloatValue);
         }
 
