@@ -49,7 +49,7 @@ public class BuildingManager : MonoBehaviour
             // the best wave is raised to that start so entering a stage counts as reaching it.
             SetBuildingLevel((PlayerInfo.Instance.selectStageNum * 10) + 1);
 
-            if ((int)PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
+            if (PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
             {
                 PlayerInfo.Instance.myData.myBestWave = BUILDINGLEVEL;
                 PlayerInfo.Instance.SaveData();
@@ -96,7 +96,7 @@ public class BuildingManager : MonoBehaviour
         // Arriving at the final backdrop switches the music, and only while music is enabled.
         if (selectBackGroundNum == backGroundObjs.Length - 1)
         {
-            if ((bool)PlayerInfo.Instance.myData.isMusicOn) BGMManager.Instance.CrossFadeBGM("Hollywood_Traffic_Jam", 0.2f);
+            if (PlayerInfo.Instance.myData.isMusicOn) BGMManager.Instance.CrossFadeBGM("Hollywood_Traffic_Jam", 0.2f);
         }
         Debug.Log(String.Format("{0}번째 맵 오픈", selectBackGroundNum));
 
@@ -149,7 +149,7 @@ public class BuildingManager : MonoBehaviour
     {
         BUILDINGLEVEL++;
 
-        if ((int)PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
+        if (PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
         {
             PlayerInfo.Instance.myData.myBestWave = BUILDINGLEVEL;
             PlayerInfo.Instance.SaveData();
@@ -255,8 +255,8 @@ public class BuildingManager : MonoBehaviour
         // Starter coins and both tutorial flags are saved together so the tutorial is not offered
         // again.
         PlayerInfo.Instance.AddCoin(2000, true, 1.6f, 0.6f);
-        PlayerInfo.Instance.myData.isShowTutorials = (ObscuredBool)true;
-        PlayerInfo.Instance.myData.isShowSecondTutorialsGoShop = (ObscuredBool)true;
+        PlayerInfo.Instance.myData.isShowTutorials = true;
+        PlayerInfo.Instance.myData.isShowSecondTutorialsGoShop = true;
         PlayerInfo.Instance.SaveData();
         yield return null;
     }
