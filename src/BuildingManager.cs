@@ -271,7 +271,7 @@ public class BuildingManager : MonoBehaviour
         // clears.
         yield return new WaitUntil(() => (buildingSpawnPause == false));
         int selectNum = BUILDINGLEVEL % 10;
-        int ret = BUILDINGLEVEL / 10;
+        int stageNum = BUILDINGLEVEL / 10;
         // A wave that is a multiple of 10 is a boss wave; reaching this branch with one means that
         // boss was just destroyed.
         if (selectNum == 0)
@@ -280,12 +280,12 @@ public class BuildingManager : MonoBehaviour
             {
                 // Clearing a stage and its analytics event happen only once per stage, but the
                 // achievement check runs every time.
-                if (PlayerInfo.Instance.IsClearStage(ret) == false)
+                if (PlayerInfo.Instance.IsClearStage(stageNum) == false)
                 {
-                    PlayerInfo.Instance.ClearStage(ret);
-                    Startup.Instance.SendEvent("Stage_stage" + (ret));
+                    PlayerInfo.Instance.ClearStage(stageNum);
+                    Startup.Instance.SendEvent("Stage_stage" + (stageNum));
                 }
-                SocialPlatformManager.Instance.WaveClearAchievementCheck(ret);
+                SocialPlatformManager.Instance.WaveClearAchievementCheck(stageNum);
                 UIGameManager.Instance.TouchBlockOn();
                 // The transition begins only once the player has landed, so the jump animation
                 // does not overlap a fall.
@@ -333,7 +333,7 @@ public class BuildingManager : MonoBehaviour
             }
             else
             {
-                SocialPlatformManager.Instance.WaveClearAchievementCheck(ret);
+                SocialPlatformManager.Instance.WaveClearAchievementCheck(stageNum);
                 yield return new WaitUntil(() => PlayerController.Instance.character.isJump == false);
                 UIGameManager.Instance.GameClear();
                 Debug.Log("모든 보스를 죽였다 게임 클리어~~");
@@ -376,23 +376,23 @@ public class BuildingManager : MonoBehaviour
             }
             else
             {
-                float specialSpawnRate = 65.0f;
+                float normalSpawnRate = 65.0f;
                 int selectStage = BUILDINGLEVEL % 10;
                 // Waves 1-3, 4-6 and 7-9 of each stage use the first, second and third building
                 // sets in turn.
                 if (selectStage > 0 && selectStage <= 3)
                 {
-                    if (normalSelect <= specialSpawnRate) selectStageInfo.SpawnFirstNormal(); 
+                    if (normalSelect <= normalSpawnRate) selectStageInfo.SpawnFirstNormal(); 
                     else selectStageInfo.SpawnFirstSpecial();
                 }
                 else if (selectStage > 3 && selectStage <= 6)
                 {
-                    if (normalSelect <= specialSpawnRate) selectStageInfo.SpawnSecondNormal();
+                    if (normalSelect <= normalSpawnRate) selectStageInfo.SpawnSecondNormal();
                     else selectStageInfo.SpawnSecondSpecial();
                 }
                 else if (selectStage > 6 && selectStage <= 9)
                 {
-                    if (normalSelect <= specialSpawnRate) selectStageInfo.SpawnThirdNormal();
+                    if (normalSelect <= normalSpawnRate) selectStageInfo.SpawnThirdNormal();
                     else selectStageInfo.SpawnThirdSpecial();
                 }
             }
