@@ -205,19 +205,19 @@ public class Building : MonoBehaviour
     {
         int offsetIndex = floorObjs.Count - floorList.Count;
         float offset = offsetIndex * buildingHeight;
-        float ySize = 0;
+        float lowestFloorY = 0;
 
         if (floorList.Count > 0)
         {
             // The lowest floor's world y decides crossing and landing; with no floors it stays 0.
-            ySize = floorList[0].transform.position.y;
+            lowestFloorY = floorList[0].transform.position.y;
         }
 
 		if (BuildingManager.Instance.IsBetterNearBuilding(this))
 		{
 			// The cross flag is only written for the nearest tower, so several towers do not
 			// overwrite each other.
-			if(ySize <= -0.9000001f)
+			if(lowestFloorY <= -0.9000001f)
 			{
 				if(floorAnchor == EFloorAnchor.ALL)
 				{
@@ -240,7 +240,7 @@ public class Building : MonoBehaviour
 
 		// Below -2.9 the tower is pinned so its lowest floor sits exactly at -2.9 and made
 		// kinematic.
-		if (ySize < -2.9f)
+		if (lowestFloorY < -2.9f)
 		{
 			rigidbody2D.velocity = Vector2.zero;
 			rigidbody2D.isKinematic = true;
@@ -495,8 +495,8 @@ public class Building : MonoBehaviour
                 {
                     // Pet bonus damage uses a whole percent, e.g. 0.375 becomes 37, then 37 *
                     // damage / 100.
-                    BigInteger damage2 = (int)(PlayerController.Instance.petAttackPowerPercent * 100) * damage / 100;
-                    if (floorList[i].Hit(damage2, false, 1, false, true))
+                    BigInteger petBonusDamage = (int)(PlayerController.Instance.petAttackPowerPercent * 100) * damage / 100;
+                    if (floorList[i].Hit(petBonusDamage, false, 1, false, true))
                     {
                         if (!destroy)
                             i--;
