@@ -52,7 +52,7 @@ public class BuildingRoseBoss : Building
         prevGravityScale = rigidbody2D.gravityScale;
         rigidbody2D.gravityScale = 0;
 
-        float wantVelocity = rigidbody2D.velocity.y;
+        float startVelocity = rigidbody2D.velocity.y;
 
 
         float targetVelocity = 20;
@@ -70,7 +70,7 @@ public class BuildingRoseBoss : Building
             float ratio = time / maxTime;
 
             // Over 0.2 s the speed moves from the current fall speed to 20 upward.
-            rigidbody2D.velocity = new Vector2(0, Mathf.Lerp(wantVelocity, targetVelocity, ratio));
+            rigidbody2D.velocity = new Vector2(0, Mathf.Lerp(startVelocity, targetVelocity, ratio));
 
             if (ratio >= 1) break;
             yield return windup;
