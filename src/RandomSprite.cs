@@ -14,8 +14,7 @@ public class RandomSprite : MonoBehaviour {
     /// </summary>
     void OnEnable() {
         if (spriteList.Length > 0) {
-            int ran = Random.Range(0, spriteList.Length);
-            mySpriteRenderer.sprite = spriteList[ran];
+            mySpriteRenderer.sprite = spriteList[Random.Range(0, spriteList.Length)];
         }
     }
 }
