@@ -203,8 +203,6 @@ public class Building : MonoBehaviour
     protected virtual void Fixed_Update() { }
     private void LateUpdate()
     {
-        int offsetIndex = floorObjs.Count - floorList.Count;
-        float offset = offsetIndex * buildingHeight;
         float lowestFloorY = 0;
 
         if (floorList.Count > 0)

@@ -362,7 +362,6 @@ public class BuildingManager : MonoBehaviour
         }
 
         int select = BUILDINGLEVEL % 10;
-        int firstSelect = BUILDINGLEVEL / 10; // 0~5
         // One roll is shared by every tier branch below; at or under 65 gives a normal building,
         // above gives a special one.
         float normalSelect = UnityEngine.Random.Range(0f, 100f);

@@ -163,9 +163,6 @@ public class BuildingRoseBoss : Building
             vineTransform.rotation = rot;
             vineTransform.localScale = new Vector3(scaleX, scaleY, scaleZ);
         }
-
-
-        Vector3 nextPos = new Vector3(-2.8f, -3, 0);
     }
 
     private bool GenerateVine(out GameObject obj)
