@@ -49,7 +49,7 @@ public class BuildingManager : MonoBehaviour
             // the best wave is raised to that start so entering a stage counts as reaching it.
             SetBuildingLevel((PlayerInfo.Instance.selectStageNum * 10) + 1);
 
-            if ((int)PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
+            if (PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
             {
                 PlayerInfo.Instance.myData.myBestWave = BUILDINGLEVEL;
                 PlayerInfo.Instance.SaveData();
@@ -96,7 +96,7 @@ public class BuildingManager : MonoBehaviour
         // Arriving at the final backdrop switches the music, and only while music is enabled.
         if (selectBackGroundNum == backGroundObjs.Length - 1)
         {
-            if ((bool)PlayerInfo.Instance.myData.isMusicOn) BGMManager.Instance.CrossFadeBGM("Hollywood_Traffic_Jam", 0.2f);
+            if (PlayerInfo.Instance.myData.isMusicOn) BGMManager.Instance.CrossFadeBGM("Hollywood_Traffic_Jam", 0.2f);
         }
         Debug.Log(String.Format("{0}번째 맵 오픈", selectBackGroundNum));
 
@@ -149,7 +149,7 @@ public class BuildingManager : MonoBehaviour
     {
         BUILDINGLEVEL++;
 
-        if ((int)PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
+        if (PlayerInfo.Instance.myData.myBestWave < BUILDINGLEVEL)
         {
             PlayerInfo.Instance.myData.myBestWave = BUILDINGLEVEL;
             PlayerInfo.Instance.SaveData();
@@ -255,8 +255,8 @@ public class BuildingManager : MonoBehaviour
         // Starter coins and both tutorial flags are saved together so the tutorial is not offered
         // again.
         PlayerInfo.Instance.AddCoin(2000, true, 1.6f, 0.6f);
-        PlayerInfo.Instance.myData.isShowTutorials = (ObscuredBool)true;
-        PlayerInfo.Instance.myData.isShowSecondTutorialsGoShop = (ObscuredBool)true;
+        PlayerInfo.Instance.myData.isShowTutorials = true;
+        PlayerInfo.Instance.myData.isShowSecondTutorialsGoShop = true;
         PlayerInfo.Instance.SaveData();
         yield return null;
     }
@@ -271,7 +271,7 @@ public class BuildingManager : MonoBehaviour
         // clears.
         yield return new WaitUntil(() => (buildingSpawnPause == false));
         int selectNum = BUILDINGLEVEL % 10;
-        int ret = BUILDINGLEVEL / 10;
+        int stageNum = BUILDINGLEVEL / 10;
         // A wave that is a multiple of 10 is a boss wave; reaching this branch with one means that
         // boss was just destroyed.
         if (selectNum == 0)
@@ -280,12 +280,12 @@ public class BuildingManager : MonoBehaviour
             {
                 // Clearing a stage and its analytics event happen only once per stage, but the
                 // achievement check runs every time.
-                if (PlayerInfo.Instance.IsClearStage(ret) == false)
+                if (PlayerInfo.Instance.IsClearStage(stageNum) == false)
                 {
-                    PlayerInfo.Instance.ClearStage(ret);
-                    Startup.Instance.SendEvent("Stage_stage" + (ret));
+                    PlayerInfo.Instance.ClearStage(stageNum);
+                    Startup.Instance.SendEvent("Stage_stage" + (stageNum));
                 }
-                SocialPlatformManager.Instance.WaveClearAchievementCheck(ret);
+                SocialPlatformManager.Instance.WaveClearAchievementCheck(stageNum);
                 UIGameManager.Instance.TouchBlockOn();
                 // The transition begins only once the player has landed, so the jump animation
                 // does not overlap a fall.
@@ -333,7 +333,7 @@ public class BuildingManager : MonoBehaviour
             }
             else
             {
-                SocialPlatformManager.Instance.WaveClearAchievementCheck(ret);
+                SocialPlatformManager.Instance.WaveClearAchievementCheck(stageNum);
                 yield return new WaitUntil(() => PlayerController.Instance.character.isJump == false);
                 UIGameManager.Instance.GameClear();
                 Debug.Log("모든 보스를 죽였다 게임 클리어~~");
@@ -362,7 +362,6 @@ public class BuildingManager : MonoBehaviour
         }
 
         int select = BUILDINGLEVEL % 10;
-        int firstSelect = BUILDINGLEVEL / 10; // 0~5
         // One roll is shared by every tier branch below; at or under 65 gives a normal building,
         // above gives a special one.
         float normalSelect = UnityEngine.Random.Range(0f, 100f);
@@ -376,23 +375,23 @@ public class BuildingManager : MonoBehaviour
             }
             else
             {
-                float specialSpawnRate = 65.0f;
+                float normalSpawnRate = 65.0f;
                 int selectStage = BUILDINGLEVEL % 10;
                 // Waves 1-3, 4-6 and 7-9 of each stage use the first, second and third building
                 // sets in turn.
                 if (selectStage > 0 && selectStage <= 3)
                 {
-                    if (normalSelect <= specialSpawnRate) selectStageInfo.SpawnFirstNormal(); 
+                    if (normalSelect <= normalSpawnRate) selectStageInfo.SpawnFirstNormal(); 
                     else selectStageInfo.SpawnFirstSpecial();
                 }
                 else if (selectStage > 3 && selectStage <= 6)
                 {
-                    if (normalSelect <= specialSpawnRate) selectStageInfo.SpawnSecondNormal();
+                    if (normalSelect <= normalSpawnRate) selectStageInfo.SpawnSecondNormal();
                     else selectStageInfo.SpawnSecondSpecial();
                 }
                 else if (selectStage > 6 && selectStage <= 9)
                 {
-                    if (normalSelect <= specialSpawnRate) selectStageInfo.SpawnThirdNormal();
+                    if (normalSelect <= normalSpawnRate) selectStageInfo.SpawnThirdNormal();
                     else selectStageInfo.SpawnThirdSpecial();
                 }
             }

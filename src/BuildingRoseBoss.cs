@@ -38,21 +38,21 @@ public class BuildingRoseBoss : Building
 	#endregion
 
 
-	private void PartternStart()
+	private void PatternStart()
     {
         isSkilling = true;
-        StartCoroutine(PartternCoroutine());
+        StartCoroutine(PatternCoroutine());
     }
 
     /// <summary>
     /// Gravity is turned off and the tower kinematic, so the set velocity moves it straight up.
     /// </summary>
-    IEnumerator PartternCoroutine()
+    IEnumerator PatternCoroutine()
     {
         prevGravityScale = rigidbody2D.gravityScale;
         rigidbody2D.gravityScale = 0;
 
-        float wantVelocity = rigidbody2D.velocity.y;
+        float startVelocity = rigidbody2D.velocity.y;
 
 
         float targetVelocity = 20;
@@ -70,7 +70,7 @@ public class BuildingRoseBoss : Building
             float ratio = time / maxTime;
 
             // Over 0.2 s the speed moves from the current fall speed to 20 upward.
-            rigidbody2D.velocity = new Vector2(0, Mathf.Lerp(wantVelocity, targetVelocity, ratio));
+            rigidbody2D.velocity = new Vector2(0, Mathf.Lerp(startVelocity, targetVelocity, ratio));
 
             if (ratio >= 1) break;
             yield return windup;
@@ -117,7 +117,7 @@ public class BuildingRoseBoss : Building
 
         if(percent <= targetRatio)
 		{
-            PartternStart();
+            PatternStart();
 		}
 
 		
@@ -163,9 +163,6 @@ public class BuildingRoseBoss : Building
             vineTransform.rotation = rot;
             vineTransform.localScale = new Vector3(scaleX, scaleY, scaleZ);
         }
-
-
-        Vector3 nextPos = new Vector3(-2.8f, -3, 0);
     }
 
     private bool GenerateVine(out GameObject obj)
