@@ -75,9 +75,9 @@ public class UI_Pet : MonoBehaviour
                 go = Instantiate(petSlotSrc, tempTrans);
 
             }
-            PetSlot petatlot = go.GetComponent<PetSlot>();
-            petatlot.SetPetData(petdata);
-            petSlotList.Add(petatlot);
+            PetSlot petSlot = go.GetComponent<PetSlot>();
+            petSlot.SetPetData(petdata);
+            petSlotList.Add(petSlot);
         }
     }
     private void OnEnable()
