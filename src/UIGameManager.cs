@@ -1011,12 +1011,12 @@ public class UIGameManager : MonoBehaviour
         });
     }
 
-    public void FlashScreen(float duratnion, float delay = 0f)
+    public void FlashScreen(float duration, float delay = 0f)
     {
         whiteScreenImage.gameObject.SetActive(true);
         whiteScreenImage.DOKill();
         whiteScreenImage.color = Color.white;
-        whiteScreenImage.DOColor(new Color(1f, 1f, 1f, 0f), duratnion).SetUpdate(true).SetDelay(delay).OnComplete(() =>
+        whiteScreenImage.DOColor(new Color(1f, 1f, 1f, 0f), duration).SetUpdate(true).SetDelay(delay).OnComplete(() =>
         {
             whiteScreenImage.gameObject.SetActive(false);
         });
