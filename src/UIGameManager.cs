@@ -980,22 +980,22 @@ public class UIGameManager : MonoBehaviour
 
     void GenerateDamageUI(GameObject src, Vector3 worldPos, BigInteger damage)
     {
-        GameObject pprefab = GameObject.Instantiate(src, damagePosTrans);
-        var t_damageText = pprefab.GetComponent<DamageText>();
+        GameObject damageTextObj = GameObject.Instantiate(src, damagePosTrans);
+        var t_damageText = damageTextObj.GetComponent<DamageText>();
         t_damageText.SetDamage(damage);
 
-        RectTransform damageTextTrans = pprefab.transform as RectTransform;
+        RectTransform damageTextTrans = damageTextObj.transform as RectTransform;
 
         // World point to canvas units through the viewport. Example: viewport (0.5, 0.25) on a
         // 1080x1920 canvas gives (540, 480).
-        Vector2 viewPos = myCanvas.transform.GetComponent<RectTransform>().sizeDelta;
+        Vector2 canvasSize = myCanvas.transform.GetComponent<RectTransform>().sizeDelta;
 
         // A small random sideways offset keeps hits on the same spot from stacking their numbers
         // on top of each other.
         worldPos += new Vector3(Random.Range(-0.3f, 0.3f), 0f, 0f);
 
         Vector3 viewportPosition = Camera.main.WorldToViewportPoint(worldPos);
-        damageTextTrans.anchoredPosition3D = new Vector3(viewPos.x * viewportPosition.x, viewPos.y * viewportPosition.y, 0f);
+        damageTextTrans.anchoredPosition3D = new Vector3(canvasSize.x * viewportPosition.x, canvasSize.y * viewportPosition.y, 0f);
     }
 
     public void HitBloodScreen()
