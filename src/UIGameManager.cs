@@ -747,13 +747,13 @@ public class UIGameManager : MonoBehaviour
         }
     }
 
-    public void GetDiamond(int coin)
+    public void GetDiamond(int diamond)
     {
         if (getCoinMsgObjSrc)
         {
             GameObject t_img = Instantiate(getCoinMsgObjSrc, diamondUITrans);
             var diamondText = t_img.GetComponent<CoinText>();
-            diamondText.SetCoin(coin);
+            diamondText.SetCoin(diamond);
         }
     }
 
