@@ -1356,7 +1356,7 @@ public class UIGameManager : MonoBehaviour
         // time, or it would never advance.
         Time.timeScale = 0f;
 
-        float framePerOneNowTime = 0f;
+        float elapsedTime = 0f;
 
         float maxTime = 4f;
 
@@ -1374,13 +1374,13 @@ public class UIGameManager : MonoBehaviour
 
         while (true)
         {
-            framePerOneNowTime += Time.unscaledDeltaTime;
-            float framePerOneNowRatio = Mathf.Clamp01(framePerOneNowTime / maxTime);
+            elapsedTime += Time.unscaledDeltaTime;
+            float elapsedRatio = Mathf.Clamp01(elapsedTime / maxTime);
 
-            onemoreTimeLimitImage.fillAmount = 1f - framePerOneNowRatio;
+            onemoreTimeLimitImage.fillAmount = 1f - elapsedRatio;
 
             // "No thanks" appears only after 1.5 s of the 4 s countdown, and it fades in once.
-            if (framePerOneNowTime >= 1.5f)
+            if (elapsedTime >= 1.5f)
             {
                 if (!showNoThanks)
                 {
@@ -1393,7 +1393,7 @@ public class UIGameManager : MonoBehaviour
 
             // When the countdown runs out, the popup closes and the run ends as a normal game
             // over.
-            if (framePerOneNowTime >= maxTime)
+            if (elapsedTime >= maxTime)
             {
                 yield return new WaitForSecondsRealtime(0.1f);
 
