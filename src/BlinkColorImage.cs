@@ -13,7 +13,7 @@ public class BlinkColorImage : MonoBehaviour
     public float blinkIntervalTime = 0.7f;  //전체 깜박거리는 시간
     public float blinkStopTime = 0.2f; //안보이는 시간
 
-    private Image mySprite;
+    private Image myImage;
     private float blinkTotalTime; //깜빡이는데 걸리는 총 시간
 
     public Color originalColor = Color.white; //기본 m컬러
@@ -23,11 +23,11 @@ public class BlinkColorImage : MonoBehaviour
 
     void Awake()
     {
-        mySprite = GetComponent<Image>();
+        myImage = GetComponent<Image>();
 
-        if (mySprite == null)
+        if (myImage == null)
         {
-            mySprite = GetComponentInChildren<Image>();
+            myImage = GetComponentInChildren<Image>();
         }
     }
 
@@ -58,9 +58,9 @@ public class BlinkColorImage : MonoBehaviour
             t = new WaitForSeconds(blinkStopTime);
         }
 
-        if (mySprite != null)
+        if (myImage != null)
         {
-            newColor = mySprite.color;
+            newColor = myImage.color;
         }
     while (true)
         {
@@ -95,9 +95,9 @@ public class BlinkColorImage : MonoBehaviour
 
             newColor = Color.Lerp(b, a, t1);
 
-            if (mySprite != null)
+            if (myImage != null)
             {
-                mySprite.color = newColor;
+                myImage.color = newColor;
             }
 
             // Each half cycle lasts blinkIntervalTime plus blinkStopTime plus one frame.
