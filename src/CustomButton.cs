@@ -329,8 +329,7 @@ public class CustomButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
         Color realColor = color;
         if (swipeImage != null)
         {
-            Color newCol = swipeImage.color;
-            realColor.a = newCol.a;
+            realColor.a = swipeImage.color.a;
             swipeImage.color = realColor;
         }
     

@@ -62,8 +62,6 @@ public class EquipmentSlot : MonoBehaviour
 
         tierText.text = this.weaponData.baseData.weaponClass.ToString();
 
-        Color color = myColor.GetObjectTierColor(this.weaponData.baseData.weaponClass);
-
         SkillData skillData = DataManager.Instance.GetSkillData(this.weaponData.baseData.weaponSkill);
 
         skillIconImage.sprite = skillData.skillIcon;

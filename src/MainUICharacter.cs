@@ -9,9 +9,7 @@ public class MainUICharacter : MonoBehaviour
     /// </summary>
     public void Jump()
     {
-        GameObject obj = Instantiate(jumpParticle, transform.parent);
-
-        Transform trans = obj.transform;
+        Transform trans = Instantiate(jumpParticle, transform.parent).transform;
 
         trans.localScale = transform.localScale;
         trans.position = transform.position;

@@ -747,7 +747,6 @@ public class UIMainManager : MonoBehaviour {
     /// units as the scaled thresholds. This relies on Camera.main.
     /// </summary>
     private Vector3 ScreenPosToCanvasPos(Vector3 screenPos) {
-        Vector3 resultPos = Vector3.zero;
         Vector3 canvasPos = Camera.main.ScreenToViewportPoint(screenPos);
             
         Vector2 sizeDelta = myCanvasRect.sizeDelta;

@@ -9,9 +9,7 @@ public static class myColor
 
     public static Color GetColor(int r, int g, int b, int a = 255)
     {
-        Color c = new Color(r * multiple, g * multiple, b * multiple, a * multiple);
-
-        return c;
+        return new Color(r * multiple, g * multiple, b * multiple, a * multiple);
     }
 
     /// <summary>
