@@ -110,12 +110,12 @@ public class BlinkColorText: MonoBehaviour
                     // The wait is created anew on each hold, so blinkStopTime changes take effect
                     // right away.
                     t = new WaitForSecondsRealtime(blinkStopTime);
-                    yield return t as WaitForSecondsRealtime;
+                    yield return t;
                 }
                 else
                 {
                     t = new WaitForSeconds(blinkStopTime);
-                    yield return t as WaitForSeconds;
+                    yield return t;
                 }
                 
             }

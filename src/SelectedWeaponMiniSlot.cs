@@ -34,8 +34,7 @@ public class SelectedWeaponMiniSlot : MonoBehaviour
 
         weaponDamageText.text = selectedWeapon.Damage.ToStringN0();
 
-        // Any fraction in the bonus percent is dropped by the cast before it is used in the maths.
-        BigInteger totalBonus = (BigInteger)InventoryManager.Instance.GetBonusPercent();
+        BigInteger totalBonus = InventoryManager.Instance.GetBonusPercent();
 
         weaponBonusDamageText.text = string.Format("+{0} ({1}%)", selectedWeapon.Damage * totalBonus / 100, totalBonus);
 
