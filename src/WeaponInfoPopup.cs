@@ -40,7 +40,7 @@ public class WeaponInfoPopup : MonoBehaviour
     [SerializeField] private Sprite uiBoxUniqueSprite;
     [SerializeField] private Sprite uiBoxLegendarySprite;
 
-    private MyWeaponData selectedWeaopnData;
+    private MyWeaponData selectedWeaponData;
 
     private void Awake()
     {
@@ -69,14 +69,14 @@ public class WeaponInfoPopup : MonoBehaviour
     /// </summary>
     public void SetWeapon(MyWeaponData weaponData)
     {
-        selectedWeaopnData = weaponData;
+        selectedWeaponData = weaponData;
 
         // Progress is clamped to 0–1 for the bar, and the >= 1 test below means the level-up is
         // ready.
-        float currExpPercent = Mathf.Clamp01((float)selectedWeaopnData.HaveCount / (float)selectedWeaopnData.NextNeedCount);
+        float currExpPercent = Mathf.Clamp01((float)selectedWeaponData.HaveCount / (float)selectedWeaponData.NextNeedCount);
 
         // At the level 30 cap the bar is always full.
-        if (selectedWeaopnData.Level >= 30)
+        if (selectedWeaponData.Level >= 30)
         {
             expImageTop.fillAmount = 1f;
         }
@@ -85,10 +85,10 @@ public class WeaponInfoPopup : MonoBehaviour
             expImageTop.fillAmount = currExpPercent;
         }
 
-        weaponImage.sprite = selectedWeaopnData.baseData.weaponSprite;
-        nameText.text = LanguageManager.instance.translate(selectedWeaopnData.baseData.weaponName);
+        weaponImage.sprite = selectedWeaponData.baseData.weaponSprite;
+        nameText.text = LanguageManager.instance.translate(selectedWeaponData.baseData.weaponName);
         nameText.font = LanguageManager.instance.getLanguageFont();
-        if (selectedWeaopnData.Level >= 30)
+        if (selectedWeaponData.Level >= 30)
         {
             expText.text = "最大";
             priceText.text = "最大";
@@ -96,31 +96,31 @@ public class WeaponInfoPopup : MonoBehaviour
         }
         else
         {
-            expText.text = string.Format("{0}/{1}", selectedWeaopnData.HaveCount, selectedWeaopnData.NextNeedCount);
-            priceText.text = selectedWeaopnData.needCoin.ToString("N0");
-            priceText2.text = selectedWeaopnData.needCoin.ToString("N0");
+            expText.text = string.Format("{0}/{1}", selectedWeaponData.HaveCount, selectedWeaponData.NextNeedCount);
+            priceText.text = selectedWeaponData.needCoin.ToString("N0");
+            priceText2.text = selectedWeaponData.needCoin.ToString("N0");
         }
 
-        weaponAtkText.text = string.Format("{0} {1}", LanguageManager.instance.translate("atk"), selectedWeaopnData.Damage.ToStringN0()); 
+        weaponAtkText.text = string.Format("{0} {1}", LanguageManager.instance.translate("atk"), selectedWeaponData.Damage.ToStringN0()); 
         weaponAtkText.font = LanguageManager.instance.getLanguageFont();        
 
-        if (selectedWeaopnData.Level >= 30)
+        if (selectedWeaponData.Level >= 30)
         {
             weaponLevelText.text = "等级:" + 30 + " (最高等级)";
         }
         else
         {
-            weaponLevelText.text = "等级:" + selectedWeaopnData.Level;
+            weaponLevelText.text = "等级:" + selectedWeaponData.Level;
         }
 
-        weaponRoyalPowerText.text = string.Format("{0} +{1}%", "暴击率", selectedWeaopnData.BonusPercent.ToString("N0"));
+        weaponRoyalPowerText.text = string.Format("{0} +{1}%", "暴击率", selectedWeaponData.BonusPercent.ToString("N0"));
         weaponRoyalPowerText.font = LanguageManager.instance.getLanguageFont();
 
-        SkillData skillData = DataManager.Instance.GetSkillData(selectedWeaopnData.baseData.weaponSkill);
+        SkillData skillData = DataManager.Instance.GetSkillData(selectedWeaponData.baseData.weaponSkill);
         skillIcon.sprite = skillData.skillIcon;
 
         string str = "";
-        switch (selectedWeaopnData.baseData.weaponClass)
+        switch (selectedWeaponData.baseData.weaponClass)
         {
             case EObjectClass.C:
                 slotBgImage.sprite = uiBoxCommonSprite;
@@ -149,7 +149,7 @@ public class WeaponInfoPopup : MonoBehaviour
         // the cap.
         if (currExpPercent >= 1f)
         {
-            if (selectedWeaopnData.Level >= 30)
+            if (selectedWeaponData.Level >= 30)
             {
                 arrowUpImageTrans.gameObject.SetActive(false);
             }
@@ -160,30 +160,30 @@ public class WeaponInfoPopup : MonoBehaviour
 
             // This is switched on only when hidden and under the cap; the capped case is hidden
             // again below.
-            if (weaponNextAtkText.gameObject.activeSelf == false && selectedWeaopnData.Level < 30)
+            if (weaponNextAtkText.gameObject.activeSelf == false && selectedWeaponData.Level < 30)
             {
                 weaponNextAtkText.gameObject.SetActive(true);
             }
-            weaponNextAtkText.text = string.Format("{0} {1}",LanguageManager.instance.translate("atk"), selectedWeaopnData.NextDamage.ToStringN0());
+            weaponNextAtkText.text = string.Format("{0} {1}",LanguageManager.instance.translate("atk"), selectedWeaponData.NextDamage.ToStringN0());
             weaponNextAtkText.font = LanguageManager.instance.getLanguageFont();
 
-            if (weaponNextRoyalPowerText.gameObject.activeSelf == false && selectedWeaopnData.Level < 30)
+            if (weaponNextRoyalPowerText.gameObject.activeSelf == false && selectedWeaponData.Level < 30)
             {
                 weaponNextRoyalPowerText.gameObject.SetActive(true);
             }
 
-            if (selectedWeaopnData.Level >= 30)
+            if (selectedWeaponData.Level >= 30)
             {
                 weaponNextRoyalPowerText.gameObject.SetActive(false);
                 weaponNextAtkText.gameObject.SetActive(false);
             }
 
-            weaponNextRoyalPowerText.text = string.Format("{0} +{1}%", "暴击率", selectedWeaopnData.NextBonusPercent.ToString("N0"));
+            weaponNextRoyalPowerText.text = string.Format("{0} +{1}%", "暴击率", selectedWeaponData.NextBonusPercent.ToString("N0"));
             weaponNextRoyalPowerText.font = LanguageManager.instance.getLanguageFont();
 
             // With no preview line, the current stats move down to y -15 to fill the gap. With a
             // preview they sit at 10 and the preview sits at -35.
-            if (selectedWeaopnData.Level >= 30)
+            if (selectedWeaponData.Level >= 30)
             {
                 Vector3 anchoredPos3D = weaponAtkText.rectTransform.anchoredPosition3D;
                 anchoredPos3D.y = -15f;
@@ -226,16 +226,16 @@ public class WeaponInfoPopup : MonoBehaviour
 
         // An owned weapon gets its buttons from its level, coins and equip state; a weapon not
         // owned gets both disabled.
-        if (selectedWeaopnData.IsHave)
+        if (selectedWeaponData.IsHave)
         {
-            if (selectedWeaopnData.Level >= 30)
+            if (selectedWeaponData.Level >= 30)
             {
                 upgradeButtonObj.SetActive(false);
                 upgradeDisableButtonObj.SetActive(true);
             }
-            else if (selectedWeaopnData.HaveCount >= selectedWeaopnData.NextNeedCount)
+            else if (selectedWeaponData.HaveCount >= selectedWeaponData.NextNeedCount)
             {
-                if ((int)PlayerInfo.Instance.myData.coin >= selectedWeaopnData.needCoin)
+                if ((int)PlayerInfo.Instance.myData.coin >= selectedWeaponData.needCoin)
                 {
                     upgradeButtonObj.SetActive(true);
                     upgradeDisableButtonObj.SetActive(false);
@@ -253,7 +253,7 @@ public class WeaponInfoPopup : MonoBehaviour
             }
 
             // The weapon that is already equipped gets the disabled equip button.
-            if (selectedWeaopnData.baseData.weaponKey == InventoryManager.Instance.myData.selectWeaponKey)
+            if (selectedWeaponData.baseData.weaponKey == InventoryManager.Instance.myData.selectWeaponKey)
             {
                 equipButtonObj.SetActive(false);
                 equipDisableButtonObj.SetActive(true);
