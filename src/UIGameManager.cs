@@ -651,11 +651,11 @@ public class UIGameManager : MonoBehaviour
         // A new target replaces any running animation, so two coroutines never fight over the bar.
         // The new one starts from the current fill.
         if (progress != null) StopCoroutine(progress);
-        progress = StartCoroutine(GameProgressCorutine(ratio));
+        progress = StartCoroutine(GameProgressCoroutine(ratio));
 
     }
 
-    IEnumerator GameProgressCorutine(float target)
+    IEnumerator GameProgressCoroutine(float target)
     {
         float time = 0f;
         float reqTime = 0.15f;
@@ -1064,7 +1064,7 @@ public class UIGameManager : MonoBehaviour
     {
     }
 
-    IEnumerator CanMoveMessageCorutine()
+    IEnumerator CanMoveMessageCoroutine()
     {
         yield return new WaitForSecondsRealtime(0.8f);
     }
