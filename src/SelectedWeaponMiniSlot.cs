@@ -19,13 +19,13 @@ public class SelectedWeaponMiniSlot : MonoBehaviour
     public void SetWeaponData(MyWeaponData data)
     {
         selectedWeapon = data;
-        Refreash();
+        Refresh();
     }
 
     /// <summary>
     /// Bonus damage is damage times bonus percent divided by 100: 1500 at 20% shows "+300 (20%)".
     /// </summary>
-    public void Refreash()
+    public void Refresh()
     {
         if (selectedWeapon == null)
             return;
