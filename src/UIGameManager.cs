@@ -651,11 +651,11 @@ public class UIGameManager : MonoBehaviour
         // A new target replaces any running animation, so two coroutines never fight over the bar.
         // The new one starts from the current fill.
         if (progress != null) StopCoroutine(progress);
-        progress = StartCoroutine(GameProgressCorutine(ratio));
+        progress = StartCoroutine(GameProgressCoroutine(ratio));
 
     }
 
-    IEnumerator GameProgressCorutine(float target)
+    IEnumerator GameProgressCoroutine(float target)
     {
         float time = 0f;
         float reqTime = 0.15f;
@@ -747,13 +747,13 @@ public class UIGameManager : MonoBehaviour
         }
     }
 
-    public void GetDiamond(int coin)
+    public void GetDiamond(int diamond)
     {
         if (getCoinMsgObjSrc)
         {
             GameObject t_img = Instantiate(getCoinMsgObjSrc, diamondUITrans);
             var diamondText = t_img.GetComponent<CoinText>();
-            diamondText.SetCoin(coin);
+            diamondText.SetCoin(diamond);
         }
     }
 
@@ -980,22 +980,22 @@ public class UIGameManager : MonoBehaviour
 
     void GenerateDamageUI(GameObject src, Vector3 worldPos, BigInteger damage)
     {
-        GameObject pprefab = GameObject.Instantiate(src, damagePosTrans);
-        var t_damageText = pprefab.GetComponent<DamageText>();
+        GameObject damageTextObj = GameObject.Instantiate(src, damagePosTrans);
+        var t_damageText = damageTextObj.GetComponent<DamageText>();
         t_damageText.SetDamage(damage);
 
-        RectTransform damageTextTrans = pprefab.transform as RectTransform;
+        RectTransform damageTextTrans = damageTextObj.transform as RectTransform;
 
         // World point to canvas units through the viewport. Example: viewport (0.5, 0.25) on a
         // 1080x1920 canvas gives (540, 480).
-        Vector2 viewPos = myCanvas.transform.GetComponent<RectTransform>().sizeDelta;
+        Vector2 canvasSize = myCanvas.transform.GetComponent<RectTransform>().sizeDelta;
 
         // A small random sideways offset keeps hits on the same spot from stacking their numbers
         // on top of each other.
         worldPos += new Vector3(Random.Range(-0.3f, 0.3f), 0f, 0f);
 
         Vector3 viewportPosition = Camera.main.WorldToViewportPoint(worldPos);
-        damageTextTrans.anchoredPosition3D = new Vector3(viewPos.x * viewportPosition.x, viewPos.y * viewportPosition.y, 0f);
+        damageTextTrans.anchoredPosition3D = new Vector3(canvasSize.x * viewportPosition.x, canvasSize.y * viewportPosition.y, 0f);
     }
 
     public void HitBloodScreen()
@@ -1011,12 +1011,12 @@ public class UIGameManager : MonoBehaviour
         });
     }
 
-    public void FlashScreen(float duratnion, float delay = 0f)
+    public void FlashScreen(float duration, float delay = 0f)
     {
         whiteScreenImage.gameObject.SetActive(true);
         whiteScreenImage.DOKill();
         whiteScreenImage.color = Color.white;
-        whiteScreenImage.DOColor(new Color(1f, 1f, 1f, 0f), duratnion).SetUpdate(true).SetDelay(delay).OnComplete(() =>
+        whiteScreenImage.DOColor(new Color(1f, 1f, 1f, 0f), duration).SetUpdate(true).SetDelay(delay).OnComplete(() =>
         {
             whiteScreenImage.gameObject.SetActive(false);
         });
@@ -1064,7 +1064,7 @@ public class UIGameManager : MonoBehaviour
     {
     }
 
-    IEnumerator CanMoveMessageCorutine()
+    IEnumerator CanMoveMessageCoroutine()
     {
         yield return new WaitForSecondsRealtime(0.8f);
     }
@@ -1356,7 +1356,7 @@ public class UIGameManager : MonoBehaviour
         // time, or it would never advance.
         Time.timeScale = 0f;
 
-        float framePerOneNowTime = 0f;
+        float elapsedTime = 0f;
 
         float maxTime = 4f;
 
@@ -1374,13 +1374,13 @@ public class UIGameManager : MonoBehaviour
 
         while (true)
         {
-            framePerOneNowTime += Time.unscaledDeltaTime;
-            float framePerOneNowRatio = Mathf.Clamp01(framePerOneNowTime / maxTime);
+            elapsedTime += Time.unscaledDeltaTime;
+            float elapsedRatio = Mathf.Clamp01(elapsedTime / maxTime);
 
-            onemoreTimeLimitImage.fillAmount = 1f - framePerOneNowRatio;
+            onemoreTimeLimitImage.fillAmount = 1f - elapsedRatio;
 
             // "No thanks" appears only after 1.5 s of the 4 s countdown, and it fades in once.
-            if (framePerOneNowTime >= 1.5f)
+            if (elapsedTime >= 1.5f)
             {
                 if (!showNoThanks)
                 {
@@ -1393,7 +1393,7 @@ public class UIGameManager : MonoBehaviour
 
             // When the countdown runs out, the popup closes and the run ends as a normal game
             // over.
-            if (framePerOneNowTime >= maxTime)
+            if (elapsedTime >= maxTime)
             {
                 yield return new WaitForSecondsRealtime(0.1f);
 
