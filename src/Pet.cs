@@ -75,15 +75,15 @@ public class Pet : MonoBehaviour
     IEnumerator WaitCharacterFloor()
     {
         yield return new WaitForSeconds(0.5f);
-        bool petAgroar = false;
+        bool hasBonusHeart = false;
         for (int i = 0; i < myData.petAbilitys.Length; i++)
         {
             if (myData.petAbilitys[i] == EPetAbility.BONUSHEART)
             {
-                petAgroar = true;
+                hasBonusHeart = true;
             }
         }
-        if (petAgroar)
+        if (hasBonusHeart)
         {
             // Waits until the player has come down to y -2.9 or lower before granting the heart.
             yield return new WaitUntil(() => PlayerController.Instance.transform.position.y <= -2.9f);
