@@ -35,7 +35,7 @@ public class Character : MonoBehaviour
 
 	private bool velocityZero;
 
-	private bool randingFirstTimeDontSound = true;
+	private bool landingFirstTimeDontSound = true;
 
 	#region System
 	private void Awake()
@@ -158,13 +158,13 @@ public class Character : MonoBehaviour
 		if (transform.position.y < floorHeight)
 		{
 			// The first landing, which happens at spawn, plays no sound.
-			if (randingFirstTimeDontSound == false)
+			if (landingFirstTimeDontSound == false)
 			{
 				AudioManager.Instance.PlaySFX("player_land");
 			}
 			else
 			{
-				randingFirstTimeDontSound = false;
+				landingFirstTimeDontSound = false;
 			}
 
 			rigidbody2D.gravityScale = 1f;
