@@ -38,9 +38,9 @@ public class NegativeCameraSphere : MonoBehaviour
 		secondDelayTime = 0f;
 	}
 
-	public NegativeCameraSphere SetUpdate(bool isBool)
+	public NegativeCameraSphere SetUpdate(bool isUnscaled)
 	{
-		isUnscaleTime = isBool;
+		isUnscaleTime = isUnscaled;
 		return this;
 	}
 	public NegativeCameraSphere DoScale(float size, float duration)
