@@ -264,16 +264,16 @@ public class GameManager : MonoBehaviour
     /// <param name="pos"></param>
     public void HitParticle(Vector3 pos, Quaternion rot)
     {
-        var fireSrc = hitSrc;
+        var effectSrc = hitSrc;
         // A nonzero pet attack bonus swaps in the fire hit effect and plays its sound.
         if (PlayerController.Instance.petAttackPowerPercent != 0)
         {
             AudioManager.Instance.PlaySFX("fire");   
-            fireSrc = fireHitSrc;
+            effectSrc = fireHitSrc;
         }
-        if(fireSrc)
+        if(effectSrc)
         {
-            var particle  = Instantiate(fireSrc, pos, rot);
+            var particle  = Instantiate(effectSrc, pos, rot);
             if(particle)
             {
                 particle.transform.localScale = Vector3.one;
