@@ -449,10 +449,10 @@ public class WeaponBase : MonoBehaviour
             // A floor broken during the combo is gone with its renderers; only a live one is touched.
             if (floor != null)
             {
-                SpriteRenderer[] array = floor.spriteRenderer;
-                for (int k = 0; k < array.Length; k++)
+                SpriteRenderer[] floorRenderers = floor.spriteRenderer;
+                for (int k = 0; k < floorRenderers.Length; k++)
                 {
-                    SpriteRenderer floorRenderer = array[k];
+                    SpriteRenderer floorRenderer = floorRenderers[k];
                     floorRenderer.sortingOrder -= 100;
                 }
                 floor.myBuilding.rigidbody2D.velocity = Vector2.zero;
