@@ -101,8 +101,7 @@ public class Character : MonoBehaviour
 		{
 			AudioManager.Instance.PlaySFX("player_jump");
 
-			Vector3 temp = this.transform.position;
-			Instantiate(jumpParticleSrc, temp, Quaternion.identity);
+			Instantiate(jumpParticleSrc, this.transform.position, Quaternion.identity);
 
 			anim.ResetTrigger("Jump");
 			// The collider turns solid before the one-frame wait, so from the next frame on the

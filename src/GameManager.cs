@@ -255,7 +255,7 @@ public class GameManager : MonoBehaviour
     /// <param name="pos"></param>
     public void WarningGenerate(Vector3 pos)
     {
-        GameObject go = Instantiate(warningObj, pos, Quaternion.identity);
+        Instantiate(warningObj, pos, Quaternion.identity);
     }
 
     /// <summary>

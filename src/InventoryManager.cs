@@ -176,8 +176,7 @@ public class InventoryManager : MonoBehaviour
 
         if(string.IsNullOrEmpty(data) == false)
         {
-            MyInventoryData json = JsonUtility.FromJson<MyInventoryData>(data);
-            myData = json;
+            myData = JsonUtility.FromJson<MyInventoryData>(data);
             // A second load (the load button) replaces the list, so the lookup is rebuilt from it.
             myWeaponDataDic.Clear();
 

@@ -122,7 +122,7 @@ public class LanguageManager : MonoBehaviour {
 	}
 
 	public void logAllTextUnique (SystemLanguage lang) {
-		string allText = getAllText (lang);
+		getAllText (lang);
 	}
 
 	string getAllText (SystemLanguage lang) {

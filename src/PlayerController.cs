@@ -317,7 +317,7 @@ public class PlayerController : MonoBehaviour
                 float randX = UnityEngine.Random.Range(-3.5f, 3.5f);
                 float randY = UnityEngine.Random.Range(0, 3f);
                 Vector3 pos = new Vector3(randX, randY, 0);
-                GameObject obj = Instantiate(particleObj, floor.transform.position + pos, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0f, 360f)));
+                Instantiate(particleObj, floor.transform.position + pos, Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0f, 360f)));
 
                 AudioManager.Instance.PlaySFX("player_lightning");
             }
