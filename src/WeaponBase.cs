@@ -142,10 +142,9 @@ public class WeaponBase : MonoBehaviour
 
     protected virtual void Skill()
     {
-        ESkill weaponSkill = weaponData.baseData.weaponSkill;
         // Each skill runs through GameManager.SkillAction rather than directly. The red-effect
         // skills pass true and the blue-effect skills pass false.
-        switch (weaponSkill)
+        switch (weaponData.baseData.weaponSkill)
         {
             case ESkill.SPELL_FLAME:
                 GameManager.Instance.RedActiveEffect();
@@ -207,8 +206,7 @@ public class WeaponBase : MonoBehaviour
         AudioManager.Instance.PlaySFX("magic_bomb");
         GameManager.Instance.ShakeRotateCamera(3f, 3f);
         int hitCount = 5;
-        EObjectClass weaponClass = this.weaponData.baseData.weaponClass;
-        switch (weaponClass)
+        switch (this.weaponData.baseData.weaponClass)
         {
             case EObjectClass.S:
                 hitCount = 40;
@@ -581,8 +579,7 @@ public class WeaponBase : MonoBehaviour
         PlayerController.Instance.spearChangeParticle.gameObject.SetActive(true);
         PlayerController.Instance.spearChangeParticle.Play();
         float duration = 3f;
-        EObjectClass weaponClass = this.weaponData.baseData.weaponClass;
-        switch (weaponClass)
+        switch (this.weaponData.baseData.weaponClass)
         {
             case EObjectClass.S:
                 duration = 12f;
@@ -640,8 +637,7 @@ public class WeaponBase : MonoBehaviour
         UnityEngine.Object.Instantiate(thunderParticleObj, PlayerController.Instance.transform.position, Quaternion.identity);
         AudioManager.Instance.PlaySFX("player_skill_thunder");
         float duration = 3f;
-        EObjectClass weaponClass = this.weaponData.baseData.weaponClass;
-        switch (weaponClass)
+        switch (this.weaponData.baseData.weaponClass)
         {
             case EObjectClass.S:
                 duration = 12f;
