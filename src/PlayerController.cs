@@ -478,7 +478,7 @@ public class PlayerController : MonoBehaviour
             return;
 
         jumpGauge = 0;
-        UIGameManager.Instance.jumpSlideCustomButton.SlideFillAmount((float)Instance.jumpGauge / (float)Instance.jumpMaxGauge);
+        UIGameManager.Instance.jumpSlideCustomButton.SlideFillAmount((float)Instance.jumpGauge / Instance.jumpMaxGauge);
         UIGameManager.Instance.jumpSlideCustomButton.SlideOff();
 
         CameraFollow.Instance.CameraIdentity();

@@ -53,7 +53,7 @@ public class WeaponBase : MonoBehaviour
     /// It uses the serialized default of 2 until SetWeaponBaseData sets the class-based size.
     /// </summary>
     public float SKILLGAUGERATIO =>
-        skillGaugeNow / (float)skillGauge;
+        skillGaugeNow / skillGauge;
 
     public BigInteger MyDamage { get; private set; }
 
@@ -226,7 +226,7 @@ public class WeaponBase : MonoBehaviour
         }
         // All hits are spread over 2.5 s. Example: class S with 40 hits gives 0.0625 s between
         // hits.
-        float hitInterval = 2.5f / ((float)hitCount);
+        float hitInterval = 2.5f / hitCount;
         // This varies damage from -20% to +19%, because the int Range excludes 20, and then
         // divides it by 5. Example: MyDamage 1000 gives 800 to 1190, so 160 to 238 per hit.
         BigInteger bigPower = (MyDamage + ((UnityEngine.Random.Range(-20, 20) * MyDamage) / 100)) / 5;
@@ -293,7 +293,7 @@ public class WeaponBase : MonoBehaviour
         // The ray starts half a unit below the player and reaches half a unit past the top of the
         // screen, so only an on-screen floor above the player is targeted.
         float distance = (screenTop.y - base.transform.position.y) + 0.5f;
-        RaycastHit2D hit = Physics2D.Raycast((Vector2)(base.transform.position + new Vector3(0f, -0.5f, 0f)), Vector3.up, distance, mask);
+        RaycastHit2D hit = Physics2D.Raycast(base.transform.position + new Vector3(0f, -0.5f, 0f), Vector3.up, distance, mask);
         Vector3 targetPosition = Vector3.zero;
         if (hit.collider != null)
         {
