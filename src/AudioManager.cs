@@ -60,9 +60,9 @@ public class AudioManager : MonoBehaviour {
 
             if (sfxObject == null) {
                 // Create Source.
-                GameObject findSfx = new GameObject("_SFXSource");
-                findSfx.transform.SetParent(transform);
-                sfxSource = findSfx.AddComponent<AudioSource>();
+                GameObject newSfx = new GameObject("_SFXSource");
+                newSfx.transform.SetParent(transform);
+                sfxSource = newSfx.AddComponent<AudioSource>();
                 sfxSource.playOnAwake = false;
             }
             else {
@@ -72,9 +72,9 @@ public class AudioManager : MonoBehaviour {
             }
 
             if (sfxObject2 == null) {
-                GameObject findSfx2 = new GameObject("_SFXSource2");
-                findSfx2.transform.SetParent(transform);
-                sfxSource2 = findSfx2.AddComponent<AudioSource>();
+                GameObject newSfx2 = new GameObject("_SFXSource2");
+                newSfx2.transform.SetParent(transform);
+                sfxSource2 = newSfx2.AddComponent<AudioSource>();
                 sfxSource2.playOnAwake = false;
             }
             else {
@@ -83,9 +83,9 @@ public class AudioManager : MonoBehaviour {
                 sfxSource2.playOnAwake = false;
             }
             if (bgmObject == null) {
-                GameObject findBgm = new GameObject("_BGMSource");
-                findBgm.transform.SetParent(transform);
-                bgmSource = findBgm.AddComponent<AudioSource>();
+                GameObject newBgm = new GameObject("_BGMSource");
+                newBgm.transform.SetParent(transform);
+                bgmSource = newBgm.AddComponent<AudioSource>();
                 bgmSource.playOnAwake = false;
                 bgmSource.loop = true;
             }
