@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour
             cameraModelTrans.localRotation = Quaternion.identity;
             cameraModelTrans.DOShakePosition(duration, shakePower, 100, 360, false, true).SetUpdate(true).OnComplete(()=>
             {
-                cameraModelTrans.localPosition = Vector3.zero;;
+                cameraModelTrans.localPosition = Vector3.zero;
             });
         }
     }
