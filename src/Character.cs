@@ -35,7 +35,7 @@ public class Character : MonoBehaviour
 
 	private bool velocityZero;
 
-	private bool randingFirstTimeDontSound = true;
+	private bool landingFirstTimeDontSound = true;
 
 	#region System
 	private void Awake()
@@ -101,8 +101,7 @@ public class Character : MonoBehaviour
 		{
 			AudioManager.Instance.PlaySFX("player_jump");
 
-			Vector3 temp = this.transform.position;
-			Instantiate(jumpParticleSrc, temp, Quaternion.identity);
+			Instantiate(jumpParticleSrc, this.transform.position, Quaternion.identity);
 
 			anim.ResetTrigger("Jump");
 			// The collider turns solid before the one-frame wait, so from the next frame on the
@@ -158,13 +157,13 @@ public class Character : MonoBehaviour
 		if (transform.position.y < floorHeight)
 		{
 			// The first landing, which happens at spawn, plays no sound.
-			if (randingFirstTimeDontSound == false)
+			if (landingFirstTimeDontSound == false)
 			{
 				AudioManager.Instance.PlaySFX("player_land");
 			}
 			else
 			{
-				randingFirstTimeDontSound = false;
+				landingFirstTimeDontSound = false;
 			}
 
 			rigidbody2D.gravityScale = 1f;

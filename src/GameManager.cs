@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour
             cameraModelTrans.localRotation = Quaternion.identity;
             cameraModelTrans.DOShakePosition(duration, shakePower, 100, 360, false, true).SetUpdate(true).OnComplete(()=>
             {
-                cameraModelTrans.localPosition = Vector3.zero;;
+                cameraModelTrans.localPosition = Vector3.zero;
             });
         }
     }
@@ -255,7 +255,7 @@ public class GameManager : MonoBehaviour
     /// <param name="pos"></param>
     public void WarningGenerate(Vector3 pos)
     {
-        GameObject go = Instantiate(warningObj, pos, Quaternion.identity);
+        Instantiate(warningObj, pos, Quaternion.identity);
     }
 
     /// <summary>
@@ -264,16 +264,16 @@ public class GameManager : MonoBehaviour
     /// <param name="pos"></param>
     public void HitParticle(Vector3 pos, Quaternion rot)
     {
-        var fireSrc = hitSrc;
+        var effectSrc = hitSrc;
         // A nonzero pet attack bonus swaps in the fire hit effect and plays its sound.
         if (PlayerController.Instance.petAttackPowerPercent != 0)
         {
             AudioManager.Instance.PlaySFX("fire");   
-            fireSrc = fireHitSrc;
+            effectSrc = fireHitSrc;
         }
-        if(fireSrc)
+        if(effectSrc)
         {
-            var particle  = Instantiate(fireSrc, pos, rot);
+            var particle  = Instantiate(effectSrc, pos, rot);
             if(particle)
             {
                 particle.transform.localScale = Vector3.one;

@@ -53,7 +53,7 @@ public class WeaponBase : MonoBehaviour
     /// It uses the serialized default of 2 until SetWeaponBaseData sets the class-based size.
     /// </summary>
     public float SKILLGAUGERATIO =>
-        skillGaugeNow / (float)skillGauge;
+        skillGaugeNow / skillGauge;
 
     public BigInteger MyDamage { get; private set; }
 
@@ -142,10 +142,9 @@ public class WeaponBase : MonoBehaviour
 
     protected virtual void Skill()
     {
-        ESkill weaponSkill = weaponData.baseData.weaponSkill;
         // Each skill runs through GameManager.SkillAction rather than directly. The red-effect
         // skills pass true and the blue-effect skills pass false.
-        switch (weaponSkill)
+        switch (weaponData.baseData.weaponSkill)
         {
             case ESkill.SPELL_FLAME:
                 GameManager.Instance.RedActiveEffect();
@@ -207,8 +206,7 @@ public class WeaponBase : MonoBehaviour
         AudioManager.Instance.PlaySFX("magic_bomb");
         GameManager.Instance.ShakeRotateCamera(3f, 3f);
         int hitCount = 5;
-        EObjectClass weaponClass = this.weaponData.baseData.weaponClass;
-        switch (weaponClass)
+        switch (this.weaponData.baseData.weaponClass)
         {
             case EObjectClass.S:
                 hitCount = 40;
@@ -228,7 +226,7 @@ public class WeaponBase : MonoBehaviour
         }
         // All hits are spread over 2.5 s. Example: class S with 40 hits gives 0.0625 s between
         // hits.
-        float hitInterval = 2.5f / ((float)hitCount);
+        float hitInterval = 2.5f / hitCount;
         // This varies damage from -20% to +19%, because the int Range excludes 20, and then
         // divides it by 5. Example: MyDamage 1000 gives 800 to 1190, so 160 to 238 per hit.
         BigInteger bigPower = (MyDamage + ((UnityEngine.Random.Range(-20, 20) * MyDamage) / 100)) / 5;
@@ -295,7 +293,7 @@ public class WeaponBase : MonoBehaviour
         // The ray starts half a unit below the player and reaches half a unit past the top of the
         // screen, so only an on-screen floor above the player is targeted.
         float distance = (screenTop.y - base.transform.position.y) + 0.5f;
-        RaycastHit2D hit = Physics2D.Raycast((Vector2)(base.transform.position + new Vector3(0f, -0.5f, 0f)), Vector3.up, distance, mask);
+        RaycastHit2D hit = Physics2D.Raycast(base.transform.position + new Vector3(0f, -0.5f, 0f), Vector3.up, distance, mask);
         Vector3 targetPosition = Vector3.zero;
         if (hit.collider != null)
         {
@@ -449,10 +447,10 @@ public class WeaponBase : MonoBehaviour
             // A floor broken during the combo is gone with its renderers; only a live one is touched.
             if (floor != null)
             {
-                SpriteRenderer[] array = floor.spriteRenderer;
-                for (int k = 0; k < array.Length; k++)
+                SpriteRenderer[] floorRenderers = floor.spriteRenderer;
+                for (int k = 0; k < floorRenderers.Length; k++)
                 {
-                    SpriteRenderer floorRenderer = array[k];
+                    SpriteRenderer floorRenderer = floorRenderers[k];
                     floorRenderer.sortingOrder -= 100;
                 }
                 floor.myBuilding.rigidbody2D.velocity = Vector2.zero;
@@ -581,8 +579,7 @@ public class WeaponBase : MonoBehaviour
         PlayerController.Instance.spearChangeParticle.gameObject.SetActive(true);
         PlayerController.Instance.spearChangeParticle.Play();
         float duration = 3f;
-        EObjectClass weaponClass = this.weaponData.baseData.weaponClass;
-        switch (weaponClass)
+        switch (this.weaponData.baseData.weaponClass)
         {
             case EObjectClass.S:
                 duration = 12f;
@@ -640,8 +637,7 @@ public class WeaponBase : MonoBehaviour
         UnityEngine.Object.Instantiate(thunderParticleObj, PlayerController.Instance.transform.position, Quaternion.identity);
         AudioManager.Instance.PlaySFX("player_skill_thunder");
         float duration = 3f;
-        EObjectClass weaponClass = this.weaponData.baseData.weaponClass;
-        switch (weaponClass)
+        switch (this.weaponData.baseData.weaponClass)
         {
             case EObjectClass.S:
                 duration = 12f;
